@@ -1,0 +1,7 @@
+namespace WelraTia.Common.Exceptions;
+public class RabbitMqException : Exception
+{
+    public RabbitMqException(string msg) : base(msg)
+    {
+    }
+}

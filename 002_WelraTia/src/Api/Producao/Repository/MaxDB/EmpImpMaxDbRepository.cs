@@ -1,0 +1,66 @@
+using APIUtils.Database.Smart.Repository.MaxDb;
+using APIUtils.Database.Smart.Repository.MaxDb.Interface;
+using System;
+using System.Threading.Tasks;
+using WelraTia.Notas.Context;
+using WelraTia.Notas.DatabaseContext.Model;
+using WelraTia.Notas.Repository.Interface;
+using WelraTia.Notas.Repository.MaxDB.Interface;
+
+namespace WelraTia.Notas.Repository.MaxDB
+{
+  public class EmpImpMaxDbRepository : ConnectionMaxDbRepository, IEmpImpMaxDbRepository, IEmpImpRepository
+    {
+    #region COLUNAS GET
+    public string GetColunasSelect()
+    {
+      string select = @"EMP_IMP.EMP_I_ID AS EmpIId,
+          EMP_IMP.EMP_I_EMP_COD AS EmpIEmpCod,
+          EMP_IMP.EMP_I_STR_COD_UNID AS EmpIStrCodUnid,
+          EMP_IMP.EMP_I_COD AS EmpICod,
+          EMP_IMP.EMP_I_ESCOPO AS EmpIEscopo,
+          EMP_IMP.EMP_I_ALIQUOTA AS EmpIAliquota";
+      return select;
+    }
+#endregion
+
+    #region CONSTRUTOR
+    public EmpImpMaxDbRepository(TransactionContextMaxDb ctx) : base(ctx)
+    {
+    }
+    #endregion
+
+    #region GET BY ...
+
+    public async Task<decimal?> GetAliquota (int codigoEmpresa, string imposto, string codigoSetor)
+    {
+      string query = $@"SELECT {GetColunasSelect()}
+                    FROM EMP_IMP
+                    WHERE EMP_I_EMP_COD = {codigoEmpresa}
+                      AND EMP_I_ESCOPO = 'R'
+                      AND EMP_I_COD = '{imposto?.Replace("'", "''")}'
+                      AND EMP_I_STR_COD_UNID = '{codigoSetor?.Replace("'", "''")}'"
+      ;
+
+      EmpImp empIImp = await base.QueryFirstOrDefaultAsync<EmpImp>(query);
+
+      return empIImp?.EmpIAliquota;
+    }
+
+    public async Task<decimal?> GetAliquotaConsiderandoSetorDefault (int codigoEmpresa, string imposto, string codigoSetor)
+    {
+      string query = $@"SELECT {GetColunasSelect()}
+                    FROM EMP_IMP
+                    WHERE EMP_I_EMP_COD = {codigoEmpresa}
+                      AND EMP_I_ESCOPO = 'R'
+                      AND EMP_I_COD = '{imposto?.Replace("'", "''")}'
+                      AND EMP_I_STR_COD_UNID IN ('999', '{codigoSetor?.Replace("'", "''")}')"
+      ;
+
+      EmpImp empIImp = await base.QueryFirstOrDefaultAsync<EmpImp>(query);
+
+      return empIImp?.EmpIAliquota;
+    }
+    #endregion
+  }
+}

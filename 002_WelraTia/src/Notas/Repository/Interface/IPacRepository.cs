@@ -1,0 +1,9 @@
+using WelraTia.Notas.DatabaseContext.DTO;
+using WelraTia.Notas.DatabaseContext.Model;
+
+namespace WelraTia.Notas.Repository.Interface;
+
+public interface IPacRepository
+{
+    Task<DtoPacienteTomador?> GetPacienteTomador(int paciente);
+}

@@ -1,0 +1,15 @@
+using WelraTia.Notas.Model;
+using WelraTia.Notas.Service.Tomador.Interface;
+
+namespace WelraTia.Notas.Service.Tomador;
+
+public class DestinatarioService : IDestinatarioService
+{
+    public Destinatario? GetDestinatarioByTomador(Model.Tomador tomador)
+    {
+        return new Destinatario()
+        {
+            Indicador = 0
+        };
+    }
+}

@@ -1,0 +1,8 @@
+using WelraTia.Notas.Model;
+
+namespace WelraTia.Notas.Service.Tomador.Interface;
+
+public interface ITomadorByEmpresaService
+{
+    Task<Model.Tomador> GetTomador(string serie, int numero);
+}

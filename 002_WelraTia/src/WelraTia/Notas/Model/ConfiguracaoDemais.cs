@@ -1,0 +1,8 @@
+namespace WelraTia.Notas.Model
+{
+    public class ConfiguracaoDemais
+    {
+        public bool Ativo { get; set; }
+        public int TipoContrato { get; set; }
+    }
+}

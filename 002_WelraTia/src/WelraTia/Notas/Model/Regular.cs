@@ -1,0 +1,8 @@
+namespace WelraTia.Notas.Model
+{
+    public class Regular
+    {
+        public string? Cst { get; set; }
+        public string? Cct { get; set; }
+    }
+}

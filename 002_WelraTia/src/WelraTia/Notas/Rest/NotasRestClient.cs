@@ -1,0 +1,41 @@
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.Primitives;
+using System;
+using System.Net.Http;
+using WelraTia.Common.Rest;
+using APIUtils.CryptoUtils;
+using APIUtils.Settings;
+
+namespace WelraTia.Notas.Rest
+{
+    public class NotasRestClient : RestClient
+    {
+        const string SectionNota = "Notas"; 
+
+        public NotasRestClient()
+        {
+            EnvironmentBaseUrls = new EnvironmentBaseUrls(
+                "https://api.sandbox.plugnotas.com.br/",
+                "https://api.plugnotas.com.br/"
+            );
+            ExpectedHeaders = Array.Empty<string>();
+            SetType("NOTAS");
+        }
+
+        public override void SetCustomHeader(HttpRequestMessage request)
+        {
+            var ambiente = GetAmbiente();
+
+            if (ambiente == "P")
+            {
+                var credget = AppSettings.GetString(SectionNota, "Token");
+                request.Headers.Add("X-API-KEY", Crypto.Decrypt(credget));
+            }
+            else
+            {
+                request.Headers.Add("X-API-KEY", "<SANDBOX_API_KEY>");
+            }
+        }
+        
+    }
+}
