@@ -1,0 +1,8 @@
+using WelraTia.Notas.Repository.Interface;
+
+namespace WelraTia.Notas.Repository.Odbc.Interface;
+
+public interface ICdeOdbcRepository : ICdeRepository
+{
+    string GetColunasSelect();
+}
