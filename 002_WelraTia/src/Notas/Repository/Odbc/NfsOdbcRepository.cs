@@ -53,7 +53,7 @@ public class NfsOdbcRepository : ConnectionOdbcRepository, Interface.INfsOdbcRep
                         NFS_NFL_SERIE_MEDICO = {InsereStringSeNulo(tabela.NfsNflSerieMedico)},
                         NFS_NFL_NUM_MEDICO = {InsereIntegerSeNulo(tabela.NfsNflNumMedico)}
                     WHERE NFS_SERIE = '{EscapaAspas(tabela.NfsSerie)}'
-                      AND NFS_NUM = {tabela.NfsNumero}
+                      AND NFS_NUMERO = {tabela.NfsNumero}
                       AND NFS_TIPO = '{EscapaAspas(tabela.NfsTipo)}'";
 
         ExecuteAsync(sql).Wait();

@@ -55,7 +55,7 @@ public class CdeOdbcRepository : ConnectionOdbcRepository, ICdeOdbcRepository
     {
         string sql = $@"SELECT {GetColunasSelect()}
                     FROM CDE
-                    WHERE CDE_COD = {codigo}";
+                    WHERE CDE_COD = {InsereDecimalSeNulo(codigo)}";
 
         var ret = await QueryFirstOrDefaultAsync<Cde>(sql);
 

@@ -74,7 +74,7 @@ public class EmpOdbcRepository : ConnectionOdbcRepository, IEmpOdbcRepository
         string sql = $@"SELECT {GetColunasSelect()}
                     FROM EMP
                     WHERE EMP_CGC = '{cnpj?.Replace("'", "''")}'
-                      AND EMP_CDE_COD = {cidade}";
+                      AND EMP_CDE_COD = {InsereDecimalSeNulo(cidade)}";
 
         var retorno = await QueryFirstOrDefaultAsync<Emp>(sql);
 
