@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using WelraTia.Notas.DatabaseContext.Model;
-using APIUtils.Constants;
 
 namespace WelraTia.Notas.DatabaseContext.SqlServerOracle
 {

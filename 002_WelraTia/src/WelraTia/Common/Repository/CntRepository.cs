@@ -2,9 +2,8 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Data.SqlClient;
 using Oracle.ManagedDataAccess.Client;
 using System.Data;
-using APIUtils.Exceptions;
 using WelraTia.Common.Exceptions;
-using WelraTia.Common.DatabaseContext;
+using WelraTia.Common.DatabaseContext.SqlServerOracle;
 using WelraTia.Common.Repository.Interface;
 
 namespace WelraTia.Common.Repository
@@ -58,7 +57,7 @@ namespace WelraTia.Common.Repository
             }
             catch (Exception ex)
             {
-                throw new GalronixDbException(ex.Message);
+                throw new GalronixDbException(ex.Message, ex);
             }
             finally
             {
@@ -109,7 +108,7 @@ namespace WelraTia.Common.Repository
             }
             catch (Exception ex)
             {
-                throw new GalronixDbException(ex.Message);
+                throw new GalronixDbException(ex.Message, ex);
             }
             finally
             {

@@ -28,30 +28,40 @@ namespace WelraTia.Notas.Repository.SqlServerOracle
         public async Task<DtoAtividades?> GetCodigosReforma(string codigo, int codigoCidade)
         {
             var results = await (from atv in db.Atvs
-                                 join lst in db.EmpCfgLstSerCnaeValTribMunLCs on atv.AtvCod equals lst.EmpCfgLstSerCnaeCod
-                                 join lc in db.EmpCfgCnabValTribMunLCs on lst.EmpCfgLstSerCnaeDomCod equals lc.EmpCfgCnaeDomCod
+                                 join cst in db.TabCsts on atv.AtvTabCstId equals (int?)cst.TabCstId into csts
+                                 from cst in csts.DefaultIfEmpty()
+                                 join nbs in db.TabNbss on atv.AtvTabNbsId equals (int?)nbs.TabNbsId into nbss
+                                 from nbs in nbss.DefaultIfEmpty()
                                  where atv.AtvCod == codigo
-                                 && lc.EmpCfgCnMuvaliMun == codigoCidade
-                                 && (
-                                            (lc.EmpCfgCapsrvlstTrib == "031" && lc.EmpCfgCnCodSrvRuralLst == atv.AtvItlst) ||
-                                            (lc.EmpCfgCnCodSrvLc == lst.EmpCfgLstSerCnaeItemLst &&
-                                             lc.EmpCfgCnRfcLSub == lst.EmpCfgLstSerSubItCnaeFed &&
-                                             lc.EmpCfgCapsrvlstTrib == lst.EmpCfgLstSerCnaeSrvPrestDomCli)
-                                            )
-                                 select new DtoAtividades
-                                 {
-                                     cClassTrib = lc.EmpCfgCnClaTrib,
-                                     cNatRec = lc.EmpCfgCnCodNatRec,
-                                     cServTribMun_in = lc.EmpCfgCnCodSrvLcInMun,
-                                     Status = atv.AtvAtvdelLogica
-                                 }).ToListAsync();
+                                 select new { cst, nbs }).ToListAsync();
 
-            var filtrado = results.Where(r => r.Status != "S").ToList();
-            var dir = filtrado.Where(r => string.IsNullOrEmpty(r.cServTribMun_in)).FirstOrDefault();
-            if (dir != null)
-                return dir;
+            var linha = results.FirstOrDefault();
+            TabCst? t1 = linha?.cst;
+            TabNbs? tn = linha?.nbs;
+            if (t1?.TabCstCst == null && t1?.TabCstClassTrib == null && tn?.TabNbsCodigo == null)
+                return null;
 
-            return filtrado.FirstOrDefault();
+            var ret = new DtoAtividades
+            {
+                Cst = t1?.TabCstCst,
+                Cct = t1?.TabCstClassTrib,
+                Nbs = tn?.TabNbsCodigo,
+                IdNbs = tn?.TabNbsId,
+                PercentualReducaoMunicipal = t1?.TabCstPercReduMunicipal,
+                PercentualReducaoEstadual = t1?.TabCstPercReduEstadual,
+                PercentualReducaoFederal = t1?.TabCstPercReduFederal
+            };
+
+            // Complementa com o código do contribuinte na tabela CTI para a atividade e a cidade.
+            var ctis = await (from atv in db.Atvs
+                              join cti in db.Ctis on atv.AtvCod equals cti.CtiAtvCod
+                              where atv.AtvCod == codigo && cti.CtiCdeCod == codigoCidade
+                              select cti).ToListAsync();
+            var t2 = ctis.FirstOrDefault();
+            if (t2?.CtiCodigoContribuinte != null)
+                ret.CodigoContribuinte = t2.CtiCodigoContribuinte;
+
+            return ret;
         }
     }
 

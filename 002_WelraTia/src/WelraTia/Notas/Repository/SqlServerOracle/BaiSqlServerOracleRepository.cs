@@ -13,6 +13,11 @@ namespace WelraTia.Notas.Repository.SqlServerOracle
     {
         private NotasDbContext _db;
 
+        public BaiSqlServerOracleRepository(NotasDbContext db) : base(db)
+        {
+            _db = db;
+        }
+
         public async Task<Bai> GetByCodigo(int codigo)
         {
             var results = (await _db.Bais.Where(b => b.BaiCod == codigo).ToListAsync());

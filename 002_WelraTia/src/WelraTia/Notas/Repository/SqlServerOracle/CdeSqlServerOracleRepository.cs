@@ -13,6 +13,11 @@ namespace WelraTia.Notas.Repository.SqlServerOracle
     {
         private NotasDbContext _db;
 
+        public CdeSqlServerOracleRepository(NotasDbContext db) : base(db)
+        {
+            _db = db;
+        }
+
         public async Task<Cde> GetByNome(string nome)
         {
             var results = (await _db.Cdes.Where(c => c.CdeNome == nome).ToListAsync());

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using APIUtils.Utils;
 using WelraTia.Notas.DatabaseContext.DTO;
 using WelraTia.Notas.DatabaseContext.Model;
 using Microsoft.EntityFrameworkCore;
@@ -19,28 +18,32 @@ namespace WelraTia.Notas.Repository.SqlServerOracle
     {
         private NotasDbContext dbContext;
 
+        public EmpSqlServerOracleRepository(NotasDbContext db) : base(db)
+        {
+            dbContext = db;
+        }
+
         /// <summary>
         /// Retorna o primeiro registro que atenda a query.
         /// </summary>
         public async Task<DtoEmpTomador> GetByKey(int codigoEmpresa)
         {
             List<DtoEmpTomador> result = 
-                await dbContext.Emps
-                    .Where(emp => emp.EmpCod == codigoEmpresa)
-                    .Select(emp => new DtoEmpTomador
-                     {
-                         Nome = emp.EmpNome,
-                         Endereco = emp.EmpEndereco,
-                         EnderecoNumero = emp.EmpEndNumero,
-                         EnderecoComplemento = emp.EmpEndComplemento,
-                         EnderecoBairro = emp.EmpEndBairro,
-                         EnderecoCidNome = emp.EmpEndCidNome,
-                         EnderecoUf = emp.EmpEndUf,
-                         EnderecoPais = emp.EmpEndPais,
-                         EnderecoCep = emp.EmpEndCep,
-                         Email = emp.EmpEmail,
-                         Telefone = emp.EmpEndTel
-                     })
+                await (from emp in dbContext.Emps
+                       join empRenrorio in dbContext.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod into empRenrorios
+                       from empRenrorio in empRenrorios.DefaultIfEmpty()
+                       join cde in dbContext.Cdes on emp.EmpCdeCod equals (decimal?)cde.CdeCod into cdes
+                       from cde in cdes.DefaultIfEmpty()
+                       join empNfpn in dbContext.EmpNfpns on emp.EmpCod equals empNfpn.EmpNfpnCod into empNfpns
+                       from empNfpn in empNfpns.DefaultIfEmpty()
+                       where emp.EmpCod == codigoEmpresa
+                       select new DtoEmpTomador
+                       {
+                           Emp = emp,
+                           EmpRenrorio = empRenrorio,
+                           Cde = cde,
+                           EmpNfpn = empNfpn
+                       })
                     .ToListAsync();
 
             return result.FirstOrDefault();

@@ -10,6 +10,11 @@ public class MnsSqlServerOracleRepository : RepositorySqlServerOracleNotas<Mns>,
 {
     private NotasDbContext _db;
 
+    public MnsSqlServerOracleRepository(NotasDbContext db) : base(db)
+    {
+        _db = db;
+    }
+
     public async Task<List<Mns>> FindByNfl(string serie, int numero)
     {
         return await _db.Mnss.Where(mns => mns.MnsNflSerie == serie && mns.MnsNflNum == numero).ToListAsync();

@@ -1,4 +1,3 @@
-using APIUtils.Database.Smart.Repository.Generics;
 using Microsoft.EntityFrameworkCore;
 using WelraTia.Notas.DatabaseContext.DTO;
 using WelraTia.Notas.DatabaseContext.Model;
@@ -12,24 +11,36 @@ public class NflSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfl>,
 {
     private NotasDbContext _db;
 
+    public NflSqlServerOracleRepository(NotasDbContext db) : base(db)
+    {
+        _db = db;
+    }
+
     public async Task<string> GetStatusNotaById(string id)
     {
         var nota = await GetById(id);
-        return nota.NflRpsStatus;
+        return nota?.NflRpsStatus;
     }
 
     public async Task<DtoNotas> GetForNota(string serie, int numero)
     {
-        var data = await _db.Nfls
-            .Select(s => new DtoNotas
-            {
-                Id = s.NflNtId,
-                Serie = s.NflSerie,
-                Numero = s.NflNum,
-                EmpresaId = s.NflEmpCod,
-                Status = s.NflRpsStatus
-            })
-            .Where(w => w.Serie == serie && w.Numero == numero)
+        var data = await (from nfl in _db.Nfls
+                          join str in _db.Strs on nfl.NflStrEmissor equals str.StrCod
+                          join emp in _db.Emps on str.StrEmpCod equals (int?)emp.EmpCod
+                          join empRenrorio in _db.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod
+                          join cde in _db.Cdes on emp.EmpCdeCod equals (decimal?)cde.CdeCod
+                          join atv in _db.Atvs on nfl.NflAtvCod equals atv.AtvCod into atvs
+                          from atv in atvs.DefaultIfEmpty()
+                          where nfl.NflSerie == serie && nfl.NflNum == numero
+                          select new DtoNotas
+                          {
+                              Nfl = nfl,
+                              Str = str,
+                              Emp = emp,
+                              EmpRenrorio = empRenrorio,
+                              Cde = cde,
+                              Atv = atv
+                          })
             .ToListAsync();
 
         if (data.Count > 0)
@@ -76,34 +87,35 @@ public class NflSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfl>,
 
     public async Task<bool> IsEmpresaEmissoraViaUpload(string serie, int numero)
     {
-        List<int?> empUploads = await _db.Nfls
-            .Where(n => n.NflSerie == serie && n.NflNum == numero)
-            .Select(s => s.NflEmpEmiUploadCod)
+        List<int?> empUploads = await (from n in _db.Nfls
+                                       join str in _db.Strs on n.NflStrEmissor equals str.StrCod
+                                       join emp in _db.Emps on str.StrEmpCod equals (int?)emp.EmpCod
+                                       join empRenrorio in _db.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod
+                                       where n.NflSerie == serie && n.NflNum == numero
+                                       select empRenrorio.EmpRenrorioNtLayout)
             .ToListAsync();
-        return empUploads.FirstOrDefault() != null;
+        return empUploads.FirstOrDefault() == 1;
     }
 
     public async Task<DtoCancelamento> GetDadosCancelamento(string serie, int numero)
     {
-        var data = await _db.Nfls
-            .Select(s => new DtoCancelamento
-            {
-                Serie = s.NflSerie,
-                Numero = s.NflNum,
-                EmpresaId = s.NflEmpCod,
-                Status = s.NflRpsStatus,
-                Protocolo = s.NflRpsProtocolo,
-                Guid = s.NflNfTssId,
-                Requestid = s.NflNfTssIdSolicitacao,
-                CroId = s.NflCroId,
-                ErpEvtId = s.NflErpEvtId,
-            })
-            .Where(w => w.Serie == serie && w.Numero == numero)
+        var data = await (from n in _db.Nfls
+                          join str in _db.Strs on n.NflStrEmissor equals str.StrCod
+                          join emp in _db.Emps on str.StrEmpCod equals (int?)emp.EmpCod
+                          join empRenrorio in _db.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod
+                          where n.NflSerie == serie && n.NflNum == numero
+                          select new { n, empRenrorio })
             .ToListAsync();
 
         if (data.Count > 0)
         {
-            return data.FirstOrDefault();
+            return new DtoCancelamento
+            {
+                CodigoMotivo = data[0].n.NflCancMotCod,
+                MotivoCancelamento = data[0].n.NflMotivoCanc,
+                CodigoMotivoFixo = data[0].empRenrorio.EmpRenrorioNtMotCancFixo,
+                EnviaCodigoCancelamento = data[0].empRenrorio.EmpRenrorioNtMotCancEnvia
+            };
         }
         else
         {
@@ -113,9 +125,11 @@ public class NflSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfl>,
 
     public async Task<int?> GetEmpresaEmitenteByKey(string serie, int numero)
     {
-        var empregados = await _db.Nfls
-            .Where(e => e.NflSerie == serie && e.NflNum == numero)
-            .Select(emp => emp.NflEmp2Cod)
+        var empregados = await (from e in _db.Nfls
+                                join str in _db.Strs on e.NflStrEmissor equals str.StrCod
+                                join emp in _db.Emps on str.StrEmpCod equals (int?)emp.EmpCod
+                                where e.NflSerie == serie && e.NflNum == numero
+                                select (int?)emp.EmpCod)
             .ToListAsync();
 
         return empregados.FirstOrDefault();

@@ -11,6 +11,11 @@ public class NfsSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfs>,
 {
     private NotasDbContext _db;
 
+    public NfsSqlServerOracleRepository(NotasDbContext db) : base(db)
+    {
+        _db = db;
+    }
+
     public async Task<List<Nfs>> FindByNfl(string serie, int numero)
     {
         return await _db.Nfss.Where(nfs => nfs.NfsNflSerie == serie && nfs.NfsNflNum == numero).ToListAsync();

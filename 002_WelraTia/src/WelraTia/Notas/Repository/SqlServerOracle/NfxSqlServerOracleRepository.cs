@@ -10,6 +10,11 @@ public class NfxSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfx>,
 {
     private NotasDbContext _db;
 
+    public NfxSqlServerOracleRepository(NotasDbContext db) : base(db)
+    {
+        _db = db;
+    }
+
     public async Task<Nfx> FindByKey(string serie, int numero)
     {
         var nfx = await _db.Nfxs

@@ -17,16 +17,21 @@ public class PacSqlServerOracleRepository : IPacSqlServerOracleRepository, IPacR
 
     public async Task<DtoPacienteTomador> GetPacienteTomador(int paciente)
     {
-        var pacienteInfo = await _db.Pacs
-            .Select(p => new DtoPacienteTomador
-            {
-                PacienteId = p.PacCodigo,
-                Nome = "PAC_" + p.PacCodigo,
-                Email = "",
-                IsJuridica = "N",
-                CPFouCNPJ = ""
-            })
-            .Where(p => p.PacienteId == paciente)
+        var pacienteInfo = await (from p in _db.Pacs
+                                  join pdc in _db.Pdcs on p.PacReg equals pdc.PdcPacReg into pdcs
+                                  from pdc in pdcs.DefaultIfEmpty()
+                                  join cde in _db.Cdes on pdc.PdcRespFinCde equals (decimal?)cde.CdeCod into cdes
+                                  from cde in cdes.DefaultIfEmpty()
+                                  join pai in _db.Pais on cde.CdePaiSigla equals pai.PaiSigla into pais
+                                  from pai in pais.DefaultIfEmpty()
+                                  where p.PacReg == paciente
+                                  select new DtoPacienteTomador
+                                  {
+                                      Pac = p,
+                                      Pdc = pdc,
+                                      Cde = cde,
+                                      Pai = pai
+                                  })
             .ToListAsync();
 
         if (pacienteInfo.Count > 0)

@@ -10,6 +10,11 @@ public class PaiSqlServerOracleRepository : RepositorySqlServerOracleNotas<Pai>,
 {
     private NotasDbContext _db;
 
+    public PaiSqlServerOracleRepository(NotasDbContext db) : base(db)
+    {
+        _db = db;
+    }
+
     public async Task<Pai> GetByKey(string sigla)
     {
         var nfx = await _db.Pais

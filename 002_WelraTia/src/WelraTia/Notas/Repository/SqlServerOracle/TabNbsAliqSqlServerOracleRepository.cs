@@ -13,6 +13,11 @@ public partial class TabNbsAliqSqlServerOracleRepository : RepositorySqlServerOr
 {
     private NotasDbContext _db;
 
+    public TabNbsAliqSqlServerOracleRepository(NotasDbContext db) : base(db)
+    {
+        _db = db;
+    }
+
     #region "Consultas"
     public async Task<TabNbsAliq?> GetByFilter(int tabNbsId, int codigoEmpresa, string uf, DateTime dataEmissao)
     {

@@ -1,9 +1,10 @@
 using APIUtils.Database.Smart.Repository.Interface;
 using Microsoft.EntityFrameworkCore;
-using WelraTia.Common.DatabaseContext.SqlServerOracle;
 
 namespace WelraTia.Common.DatabaseContext.Repository.SqlServerOracle
 {
+    using WelraTia.Common.DatabaseContext.SqlServerOracle;
+
     public class RepositoryCommon<T> : IRepository<T> where T : class
     {
         private CommonDbContext _db;

@@ -1,0 +1,7 @@
+using WelraTia.Notas.Repository.Interface;
+
+namespace WelraTia.Notas.Repository.SqlServerOracle.Interface;
+
+public interface IAtvSqlServerOracleRepository : IAtvRepository
+{
+}
