@@ -4,19 +4,30 @@ using Oracle.ManagedDataAccess.Client;
 using System.Data;
 using WelraTia.Common.Exceptions;
 using WelraTia.Common.DatabaseContext.SqlServerOracle;
-using WelraTia.Common.Repository.Interface;
+using APIUtils.Database.Smart.Repository.Interface;
+using APIUtils.Database.Smart.Repository.Odbc;
+using APIUtils.Tenants.Interface;
 
 namespace WelraTia.Common.Repository
 {
+    /// <summary>
+    /// Contador CNT de um tenant SQL Server/Oracle; tenants ODBC seguem para o <see cref="CntOdbcRepository"/>.
+    /// </summary>
     public class CntRepository : ICntRepository
     {
         private CommonDbContext _db;
-        public CntRepository(CommonDbContext db)
+        private ITenantsService _tenantsService;
+        private CntOdbcRepository _cntOdbcRepository;
+        public CntRepository(CommonDbContext db, ITenantsService tenantsService, CntOdbcRepository cntOdbcRepository)
         {
             _db = db;
+            _tenantsService = tenantsService;
+            _cntOdbcRepository = cntOdbcRepository;
         }
-        public async Task<int> GenerateNext(string cntTipo, short cntSerie)
+        public async Task<int> GenerateNext(string cntTipo, short cntSerie = 0)
         {
+            if (_tenantsService.IsOdbc())
+                return await _cntOdbcRepository.GenerateNext(cntTipo, cntSerie);
             if (_db.Database.IsOracle())
                 return await GenerateNextOracle(cntTipo, cntSerie);
             else

@@ -19,7 +19,7 @@ using WelraTia.Common.Messaging.Interface;
 using WelraTia.Common.Service;
 using WelraTia.Common.Service.Interface;
 using WelraTia.Migrations;
-using WelraTia.Smart.DatabaseContext.SqlServerOracle;
+using WelraTia.Notas.DatabaseContext.SqlServerOracle;
 
 namespace WelraTia.Setup
 {
@@ -85,7 +85,7 @@ namespace WelraTia.Setup
     protected override void RegisterDatabaseContext(IServiceCollection services)
     {
       services.AddDbContext<CommonDbContext>(DefineConnectionString, contextLifetime: ServiceLifetime.Scoped, optionsLifetime: ServiceLifetime.Scoped);
-      services.AddDbContext<SmartDbContext>(DefineConnectionString, contextLifetime: ServiceLifetime.Scoped, optionsLifetime: ServiceLifetime.Scoped);
+      services.AddDbContext<NotasDbContext>(DefineConnectionString, contextLifetime: ServiceLifetime.Scoped, optionsLifetime: ServiceLifetime.Scoped);
     }
 
     protected override void AddCustomMiddleware(WebApplication app)
