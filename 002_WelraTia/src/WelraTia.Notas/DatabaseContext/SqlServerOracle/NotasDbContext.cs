@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Conventions;
 using WelraTia.Notas.DatabaseContext.Model;
 
 namespace WelraTia.Notas.DatabaseContext.SqlServerOracle
@@ -37,6 +38,12 @@ namespace WelraTia.Notas.DatabaseContext.SqlServerOracle
         public NotasDbContext(DbContextOptions<NotasDbContext> options)
             : base(options)
         {
+        }
+
+        // As colunas do SMART aceitam NULL (os getters dos modelos tratam null): a anotação "string" não torna a coluna obrigatória.
+        protected override void ConfigureConventions(ModelConfigurationBuilder configurationBuilder)
+        {
+            configurationBuilder.Conventions.Remove(typeof(NonNullableReferencePropertyConvention));
         }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
