@@ -2,22 +2,32 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Data.SqlClient;
 using Oracle.ManagedDataAccess.Client;
 using System.Data;
-using APIUtils.Exceptions;
 using WelraTia.Common.Exceptions;
-using WelraTia.Common.DatabaseContext;
-using WelraTia.Common.Repository.Interface;
+using WelraTia.Common.DatabaseContext.SqlServerOracle;
+using APIUtils.Database.Smart.Repository.Interface;
+using APIUtils.Database.Smart.Repository.Odbc;
+using APIUtils.Tenants.Interface;
 
 namespace WelraTia.Common.Repository
 {
+    /// <summary>
+    /// Contador CNT de um tenant SQL Server/Oracle; tenants ODBC seguem para o <see cref="CntOdbcRepository"/>.
+    /// </summary>
     public class CntRepository : ICntRepository
     {
         private CommonDbContext _db;
-        public CntRepository(CommonDbContext db)
+        private ITenantsService _tenantsService;
+        private CntOdbcRepository _cntOdbcRepository;
+        public CntRepository(CommonDbContext db, ITenantsService tenantsService, CntOdbcRepository cntOdbcRepository)
         {
             _db = db;
+            _tenantsService = tenantsService;
+            _cntOdbcRepository = cntOdbcRepository;
         }
-        public async Task<int> GenerateNext(string cntTipo, short cntSerie)
+        public async Task<int> GenerateNext(string cntTipo, short cntSerie = 0)
         {
+            if (_tenantsService.IsOdbc())
+                return await _cntOdbcRepository.GenerateNext(cntTipo, cntSerie);
             if (_db.Database.IsOracle())
                 return await GenerateNextOracle(cntTipo, cntSerie);
             else
@@ -58,7 +68,7 @@ namespace WelraTia.Common.Repository
             }
             catch (Exception ex)
             {
-                throw new GalronixDbException(ex.Message);
+                throw new GalronixDbException(ex.Message, ex);
             }
             finally
             {
@@ -109,7 +119,7 @@ namespace WelraTia.Common.Repository
             }
             catch (Exception ex)
             {
-                throw new GalronixDbException(ex.Message);
+                throw new GalronixDbException(ex.Message, ex);
             }
             finally
             {
