@@ -28,6 +28,23 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
     private List<NotaRequestEnvio> _models;
     private Dictionary<string, Microsoft.Extensions.Primitives.StringValues> _headers = null;
     private bool _FazUpdate = true;
+
+    public EnviarService(
+        IHttpContextAccessor context,
+        Repository.Interface.INflRepository nflRepo,
+        IMontarNotaService montarNotaService,
+        IProducerRabbitMqService producerRabbitMq,
+        APIUtils.Database.Smart.Repository.Interface.ICntRepository cntRepo,
+        WelraTia.Common.DatabaseContext.Repository.Interface.IPrivinexRepository privinexRepo,
+        APIUtils.Settings.IIniService iniService
+        ) : base("nfse", context, cntRepo, privinexRepo, iniService)
+    {
+        _context = context;
+        _nflRepo = nflRepo;
+        _montarNotaService = montarNotaService;
+        _producerRabbitMq = producerRabbitMq;
+    }
+
     public async Task<List<ResultadoNotasNacionalEnvio>> EmitirNotasEmBackground(Dictionary<string, Microsoft.Extensions.Primitives.StringValues> headers, params NotaRequestEnvio[] models)
     {
         _headers = headers;

@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using WelraTia.Notas.Exceptions;
-using APIUtils.Exceptions;
+using WelraTia.Common.Exceptions;
 using WelraTia.Notas.Service.Interface.Empresa;
 using APIUtils.Controllers;
 using APIUtils.Rest;

@@ -52,7 +52,7 @@ namespace WelraTia.Notas.Controllers
 
                 try
                 {
-                    await producerRabbitMqService.Publicar<NotaRequestEnvio[]>(models, "nota-enviar", headersDict); 
+                    await producerRabbitMqService.Publicar(models, "nota-enviar", headersDict); 
                 }
                 catch
                 {

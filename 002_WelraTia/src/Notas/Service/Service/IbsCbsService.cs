@@ -7,6 +7,8 @@ using WelraTia.Notas.Service.Interface.Servico;
 
 namespace WelraTia.Notas.Service.Servico
 {
+    using Servico = WelraTia.Notas.Model.Servico;
+    using Tomador = WelraTia.Notas.Model.Tomador;
     public class IbsCbsService : IIbsCbsService
     {
         private IEmpNfPnRepository empNfPnRepo;

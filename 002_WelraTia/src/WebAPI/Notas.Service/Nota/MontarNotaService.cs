@@ -8,6 +8,8 @@ using WelraTia.Notas.Service.Tomador.Interface;
 
 namespace WelraTia.Notas.Service.Nota
 {
+    using Servico = WelraTia.Notas.Model.Servico;
+    using Tomador = WelraTia.Notas.Model.Tomador;
     /// <summary>
     /// Service responsável pela montagem dos dados das notas fiscais de serviço para envio à API Galronix.
     /// </summary>

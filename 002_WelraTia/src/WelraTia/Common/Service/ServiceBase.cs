@@ -6,7 +6,6 @@ using APIUtils.Database.Smart.Repository.Interface;
 using APIUtils.Settings;
 using Microsoft.AspNetCore.Http;
 using WelraTia.Common.Exceptions;
-using WelraTia.Common.ModelsMelhorEnvio.Shipment.Cancel;
 using WelraTia.Common.Rest;
 using WelraTia.Common.DatabaseContext.Repository.Interface;
 

@@ -8,6 +8,8 @@ using WelraTia.Notas.Service.Interface.Servico;
 
 namespace WelraTia.Notas.Service.Servico
 {
+    using Servico = WelraTia.Notas.Model.Servico;
+    using Tomador = WelraTia.Notas.Model.Tomador;
     public class ServicoService : IServicoService
     {
         private readonly IImpostosService _impostosService;

@@ -11,6 +11,7 @@ using WelraTia.Common.DatabaseContext.Repository.Interface;
 
 namespace WelraTia.Notas.Service.Servico
 {
+    using Servico = WelraTia.Notas.Model.Servico;
 	public class TributacaoTotalService : ITributacaoTotalService
 	{
 		private readonly ITabNbsAliqRepository _tabNbsAliqRepo;

@@ -6,7 +6,6 @@ using System.Net;
 using System.Text.Json;
 using System.Threading.Tasks;
 using WelraTia.Common.DatabaseContext.Repository.Interface;
-using WelraTia.Common.Models;
 using WelraTia.Common.Service;
 using WelraTia.Notas.Exceptions;
 using WelraTia.Notas.Model;

@@ -5,6 +5,7 @@ using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Service.Interface.Servico;
 
 namespace WelraTia.Notas.Service.Servico;
+using Servico = WelraTia.Notas.Model.Servico;
 
 public class ImpostosService : IImpostosService
 {

@@ -4,6 +4,8 @@ using WelraTia.Notas.Service.Interface.Servico;
 
 namespace WelraTia.Notas.Service.Servico
 {
+    using Servico = WelraTia.Notas.Model.Servico;
+    using Tomador = WelraTia.Notas.Model.Tomador;
     public class InformacaoExteriorService : IInformacaoExteriorService
     {
         private const int ModoPrestacaoConsumoNoBrasil = 2;

@@ -9,8 +9,9 @@ namespace WelraTia.Notas.Messaging;
 
 public class ConsumerNotaService(
     IServiceScopeFactory scopeFactory,
-    IConnection connection
-) : ConsumerRabbitMqService(scopeFactory: scopeFactory, connection: connection)
+    IConnection connection,
+    ILogger<ConsumerRabbitMqService> logger
+) : ConsumerRabbitMqService(scopeFactory: scopeFactory, connection: connection, logger: logger)
 {
     private IChannel? _channelEnvio;
     private IChannel? _channelConsulta;

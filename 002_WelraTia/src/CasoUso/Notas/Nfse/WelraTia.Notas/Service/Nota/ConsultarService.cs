@@ -52,6 +52,24 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
     /// ->Utilizado para passar os headers na consulta e fazer com que situações como o upload sejam possíveis</remarks>
     private Dictionary<string, StringValues>? _headers;
 
+    public ConsultarService(
+        IHttpContextAccessor httpContextAccessor,
+        INflRepository nflRepository,
+        IEmpCfgRepository empCfgRepository,
+        IProducerRabbitMqService producerRabbitMqService,
+        INfxService nfxService,
+        APIUtils.Database.Smart.Repository.Interface.ICntRepository cntRepo,
+        WelraTia.Common.DatabaseContext.Repository.Interface.IPrivinexRepository privinexRepo,
+        APIUtils.Settings.IIniService iniService
+        ) : base("nfse", httpContextAccessor, cntRepo, privinexRepo, iniService)
+    {
+        _httpContextAccessor = httpContextAccessor;
+        _nflRepository = nflRepository;
+        _empCfgRepository = empCfgRepository;
+        _producerRabbitMqService = producerRabbitMqService;
+        _nfxService = nfxService;
+    }
+
     /// <summary>
     /// Consultar as notas em background
     /// </summary>
