@@ -17,6 +17,11 @@ public partial class RequestLoggerMiddleware : RequestLoggerMiddlewareBase
     private readonly ILogger<RequestLoggerMiddleware> _logger;
     Privinex _privinex;
 
+    public RequestLoggerMiddleware(ILogger<RequestLoggerMiddleware> logger)
+    {
+        _logger = logger;
+    }
+
     protected override bool ShouldGenerateLog(string path)
     {
         string requestType = ClassifyRequestType(path);

@@ -236,7 +236,7 @@ namespace WelraTia.Notas.Service.Nota
                 return null;
             }
 
-            if (!response.RootElement.TryGetProperty("arquivo", out JsonElement prop))
+            if (!response.RootElement.TryGetProperty("Arquivo", out JsonElement prop))
             {
                 return null;
             }

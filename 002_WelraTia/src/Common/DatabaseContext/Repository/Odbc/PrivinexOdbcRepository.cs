@@ -46,6 +46,7 @@ namespace WelraTia.Common.DatabaseContext.Repository.Odbc
                                      PRIVINEX_REQUEST_HEADERS,
                                      PRIVINEX_REQUEST_BODY,
                                      PRIVINEX_RESPONSE_TIME,
+                                     PRIVINEX_STATUS_CODE,
                                      PRIVINEX_RESPONSE_BODY,
                                      PRIVINEX_RESPONSE_MESSAGE)
                     VALUES({tabela.PrivinexId},
@@ -58,6 +59,7 @@ namespace WelraTia.Common.DatabaseContext.Repository.Odbc
                            '{tabela.PrivinexRequestHeaders?.Replace("'", "")}',
                            '{tabela.PrivinexRequestBody?.Replace("'", "")}',
                            '{tabela.PrivinexResponseTime:yyyy-MM-dd HH:mm:ss}',
+                           {InsereIntegerSeNulo(tabela.PrivinexStatusCode)},
                            '{body?.Replace("'", "")}',
                            '{tabela.PrivinexResponseMessage?.Replace("'", "")}')";
 
