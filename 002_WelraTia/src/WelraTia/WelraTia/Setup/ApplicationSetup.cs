@@ -86,6 +86,7 @@ namespace WelraTia.Setup
     {
       services.AddDbContext<CommonDbContext>(DefineConnectionString, contextLifetime: ServiceLifetime.Scoped, optionsLifetime: ServiceLifetime.Scoped);
       services.AddDbContext<SmartDbContext>(DefineConnectionString, contextLifetime: ServiceLifetime.Scoped, optionsLifetime: ServiceLifetime.Scoped);
+      services.AddDbContext<WelraTia.Notas.DatabaseContext.SqlServerOracle.NotasDbContext>(DefineConnectionString, contextLifetime: ServiceLifetime.Scoped, optionsLifetime: ServiceLifetime.Scoped);
     }
 
     protected override void AddCustomMiddleware(WebApplication app)
