@@ -69,9 +69,10 @@ public class MigrationRunner(IServiceScopeFactory scopeFactory, ILogger<Migratio
             tenant.Name, migrationApi.GetApi(), versao, sucesso ? "sucesso" : "com erros");
     }
 
-    /// <summary>Comandos de um script: o texto entre os ';', sem as linhas de comentário.</summary>
+    /// <summary>Comandos de um script: sem as linhas de comentário, o texto entre os ';'.</summary>
     private static IEnumerable<string> Comandos(string script) =>
-        script.Split(';')
-            .Select(c => string.Join('\n', c.Split('\n').Where(l => !l.TrimStart().StartsWith("--"))).Trim())
+        string.Join('\n', script.Split('\n').Where(l => !l.TrimStart().StartsWith("--")))
+            .Split(';')
+            .Select(c => c.Trim())
             .Where(c => c.Length > 0);
 }
