@@ -31,7 +31,7 @@ public static class ExtensionMethods
         var mensagens = new List<string>();
         for (Exception? atual = ex; atual != null; atual = atual.InnerException)
             mensagens.Add(atual.Message);
-        return string.Join(" --> ", mensagens);
+        return string.Join(" | ", mensagens);
     }
 
     private static bool TryGetRootProperty(JsonDocument doc, string property, out JsonElement valor)

@@ -37,6 +37,10 @@ public abstract class ApplicationSetupBase
 
     protected abstract void RegisterDatabaseContext(IServiceCollection services);
 
+    // Issue 3: protected void DefineConnectionString(IServiceProvider serviceProvider, DbContextOptionsBuilder optionsBuilder)
+    // goes here (exactly one overload), calling the helper that picks UseSqlServer/UseOracle from the request's tenant;
+    // WelraTia.Setup.ApplicationSetup.RegisterDatabaseContext passes it to AddDbContext.
+
     protected virtual void AddCustomMiddleware(WebApplication app)
     {
     }
