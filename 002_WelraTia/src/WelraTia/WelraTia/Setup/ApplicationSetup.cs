@@ -72,6 +72,7 @@ namespace WelraTia.Setup
       services.AddScoped<IPrivinexRepository, PrivinexRepository>();
       services.AddScoped<IPrivinexOdbcRepository, PrivinexOdbcRepository>();
       services.AddScoped<IPrivinexSqlServerOracleRepository, PrivinexSqlServerOracleRepository>();
+      services.AddScoped<APIUtils.Database.Smart.Repository.Interface.ICntRepository, WelraTia.Common.Repository.CntRepository>();
     }
 
     protected override void RegisterInjectedServices(IServiceCollection services)
