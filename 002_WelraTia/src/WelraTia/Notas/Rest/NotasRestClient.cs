@@ -15,8 +15,8 @@ namespace WelraTia.Notas.Rest
         public NotasRestClient()
         {
             EnvironmentBaseUrls = new EnvironmentBaseUrls(
-                "https://api.sandbox.plugnotas.com.br/",
-                "https://api.plugnotas.com.br/"
+                AppSettings.Configuration[$"{SectionNota}:UrlHomolog"] ?? "https://api.sandbox.plugnotas.com.br/",
+                AppSettings.Configuration[$"{SectionNota}:UrlProd"] ?? "https://api.plugnotas.com.br/"
             );
             ExpectedHeaders = Array.Empty<string>();
             SetType("NOTAS");

@@ -18,7 +18,7 @@ namespace WelraTia.Notas.Service.Servico
 		private readonly IPrivinexRepository _privinexRepo;
 		private readonly APIUtils.Database.Smart.Repository.Interface.ICntRepository _cntRepo;
 		private readonly HttpClient _httpClient;
-		private const string UrlBase = "https://apidoni.ibpt.org.br/api/v1/servicos/";
+		private static string UrlBase => APIUtils.Settings.AppSettings.Configuration["Ibpt:UrlBase"] ?? "https://apidoni.ibpt.org.br/api/v1/servicos/";
 
 		public TributacaoTotalService(ITabNbsAliqRepository tabNbsAliqRepo, IPrivinexRepository privinexRepo, APIUtils.Database.Smart.Repository.Interface.ICntRepository cntRepo, HttpClient httpClient)
 		{
