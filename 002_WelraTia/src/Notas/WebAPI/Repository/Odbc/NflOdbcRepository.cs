@@ -293,7 +293,7 @@ namespace WelraTia.Notas.Repository.Odbc
                     FROM NFL
                          JOIN STR ON NFL.NFL_STR_EMISSOR = STR.STR_COD
                          JOIN EMP ON STR.STR_EMP_COD = EMP.EMP_COD
-                         JOIN EMP_RENRORIO ON EMP.EMP_COD = EMP_RENRORIO.EMP_RENRORIO_EMP_COD
+                         LEFT JOIN EMP_RENRORIO ON EMP.EMP_COD = EMP_RENRORIO.EMP_RENRORIO_EMP_COD
                          JOIN CDE ON EMP.EMP_CDE_COD = CDE.CDE_COD
                          LEFT JOIN ATV ON NFL.NFL_ATV_COD = ATV.ATV_COD
                     WHERE NFL.NFL_SERIE = '{EscapaAspas(serie)}'
