@@ -1,22 +1,11 @@
-using Xunit;
 using System.Data.Odbc;
-using APIUtils.Migrations;
 using APIUtils.Setup;
 using Microsoft.AspNetCore.Builder;
-using Microsoft.Extensions.DependencyInjection;
-using WelraTia.Common.Controllers;
-using WelraTia.Common.DatabaseContext.Repository.Interface;
-using WelraTia.Common.DatabaseContext.Repository.Odbc;
-using WelraTia.Common.Logging;
-using WelraTia.Common.Service;
-using WelraTia.Common.Service.Interface;
-using WelraTia.Migrations;
 
 namespace WelraTia.Tests.Start;
 
 /// <summary>
-/// The program's start as far as it builds without the SQL Server/Oracle side: ApplicationSetupBase with the
-/// registrations of WelraTia.Setup.ApplicationSetup that need only ODBC, on a free port of 127.0.0.1.
+/// The program's start (WelraTia.Setup.ApplicationSetup, as Program.Main builds it) on a free port of 127.0.0.1.
 /// A second tenant, token "sem-banco", points at a closed port.
 /// </summary>
 public sealed class StartHost : IAsyncLifetime
@@ -31,8 +20,9 @@ public sealed class StartHost : IAsyncLifetime
     public async Task InitializeAsync()
     {
         DbsyncAntes = DbsyncRows();
-        _app = new Setup(["--urls=http://127.0.0.1:0", "--Tenants:1:Name=sem-banco", "--Tenants:1:Token=sem-banco",
-            "--Tenants:1:DatabaseType=Odbc", "--Tenants:1:ConnectionString=Driver={PostgreSQL Unicode};Server=127.0.0.1;Port=1;Database=welra;Uid=welra;Pwd=welra;"])
+        _app = new WelraTia.Setup.ApplicationSetup(["--urls=http://127.0.0.1:0", "--Tenants:1:Name=sem-banco", "--Tenants:1:Token=sem-banco",
+            "--Tenants:1:DatabaseType=Odbc", "--Tenants:1:ConnectionString=Driver={PostgreSQL Unicode};Server=127.0.0.1;Port=1;Database=welra;Uid=welra;Pwd=welra;"],
+            "WelraTia", "v1", "Testes", new ApplicationSetupOptions { UseAuthToken = true, AuthEndpointSegments = ["/api/"] })
             .ConfigureAndBuildApplication();
         await _app.StartAsync();
         Client = new HttpClient { BaseAddress = new Uri(_app.Urls.First()) };
@@ -53,31 +43,5 @@ public sealed class StartHost : IAsyncLifetime
         connection.Open();
         using var cmd = new OdbcCommand(sql, connection);
         return cmd.ExecuteScalar();
-    }
-
-    private class Setup(string[] args) : ApplicationSetupBase(args, "WelraTia", "v1", "Testes", new ApplicationSetupOptions
-    {
-        UseAuthToken = true,
-        AuthEndpointSegments = ["/api/"]
-    })
-    {
-        protected override void RegisterInjectedServices(IServiceCollection services)
-        {
-            services.AddScoped<IMigrationApi, MigrationApiGalronix>();
-            services.AddScoped<IVerificaConexaoService, VerificaConexaoService>();
-            services.AddScoped<IPrivinexRepository, PrivinexOdbcRepository>();
-            services.AddTransient<RequestLoggerMiddleware>();
-            services.AddControllers().AddApplicationPart(typeof(TestController).Assembly);
-        }
-
-        protected override void RegisterDatabaseContext(IServiceCollection services)
-        {
-        }
-
-        protected override void AddCustomMiddleware(WebApplication app)
-        {
-            app.UseMiddleware<RequestVersionMiddleware>();
-            app.UseMiddleware<RequestLoggerMiddleware>();
-        }
     }
 }

@@ -1,4 +1,3 @@
-using Xunit;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
@@ -41,15 +40,14 @@ public class StartTests(StartHost host) : IClassFixture<StartHost>
     [Fact]
     public async Task LoggedRequestLeavesPrivinexAndLwlRows()
     {
-        string path = "/api/v1/Nota/log-" + Guid.NewGuid().ToString("N");
-        var request = new HttpRequestMessage(HttpMethod.Get, path) { Headers = { { "Authorization", "Bearer " + StartHost.Token } } };
+        string id = "log-" + Guid.NewGuid().ToString("N");
+        var request = new HttpRequestMessage(HttpMethod.Get, "/api/v1/Nota?id=" + id) { Headers = { { "Authorization", "Bearer " + StartHost.Token } } };
 
         var response = await host.Client.SendAsync(request);
 
-        Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
-        var id = StartHost.Scalar($"SELECT PRIVINEX_ID FROM PRIVINEX WHERE PRIVINEX_PATH = '{path}' AND PRIVINEX_TYPE = 'NOTAS' AND PRIVINEX_STATUS_CODE = 404");
-        Assert.NotNull(id);
-        Assert.Equal("PRIVINEX", StartHost.Scalar($"SELECT LWL_TABELA FROM LWL WHERE LWL_CHAVE = '{id}'"));
+        var logId = (await response.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("LogId").GetInt32();
+        Assert.Equal($"?id={id}", StartHost.Scalar($"SELECT PRIVINEX_QUERY_STRING FROM PRIVINEX WHERE PRIVINEX_ID = {logId} AND PRIVINEX_TYPE = 'NOTAS'"));
+        Assert.Equal("PRIVINEX", StartHost.Scalar($"SELECT LWL_TABELA FROM LWL WHERE LWL_CHAVE = '{logId}'"));
     }
 
     [Fact]
