@@ -4,6 +4,7 @@ using System.Text.Json;
 
 namespace WelraTia.Tests.Start;
 
+[Collection("Programa")]
 public class StartTests(StartHost host) : IClassFixture<StartHost>
 {
     [Fact]
