@@ -117,6 +117,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
         var fazUpdate = false;
         switch (status)
         {
+            case "1":
             case "3":
                 fazUpdate = model.NflRpsStatus == "9";
                 break;
