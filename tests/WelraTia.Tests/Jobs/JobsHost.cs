@@ -20,6 +20,7 @@ public sealed class JobsHost : IAsyncLifetime
 
     private WebApplication _app = null!;
     private HttpClient _client = null!;
+    public HttpClient Client => _client;
 
     public async Task InitializeAsync()
     {

@@ -1,30 +1,25 @@
 using System.Net;
 using System.Text;
-using WelraTia.Tests.Odbc;
-using WelraTia.Tests.Start;
+using System.Text.Json;
+using WelraTia.Tests.Jobs;
 using static WelraTia.Tests.Jobs6.NotaJobs;
 
 namespace WelraTia.Tests.Jobs6;
 
 /// <summary>GET /api/v1/Nota/pdf, PdfRegerar, xml and Upload: the file in base64 for an authorized note, refusal otherwise.</summary>
-public class ArquivoTests(StartHost host) : IClassFixture<StartHost>
+[Collection("Programa")]
+public class ArquivoTests(JobsHost host) : IClassFixture<JobsHost>
 {
-    private async Task<NotaTeste> Autorizada()
-    {
-        var nota = await NovaNota();
-        await Processar(host.Client, nota);
-        return nota;
-    }
-
-    private static string Arquivo(System.Text.Json.JsonElement resultado) =>
+    private static string Arquivo(JsonElement resultado) =>
         Encoding.UTF8.GetString(Convert.FromBase64String(resultado.GetProperty("response").GetProperty("Arquivo").GetString()!));
 
     [Fact]
     public async Task Pdf()
     {
-        var nota = await Autorizada();
+        using var empresa = new EmpresaTeste(Schema);
+        string id = await Processada(host.Client, empresa);
 
-        var pdf = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/pdf?id=" + nota.Id);
+        var pdf = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/pdf?id=" + id);
 
         Assert.True(pdf.GetProperty("ok").GetBoolean());
         Assert.StartsWith("%PDF-", Arquivo(pdf));
@@ -33,12 +28,13 @@ public class ArquivoTests(StartHost host) : IClassFixture<StartHost>
     [Fact]
     public async Task PdfRegerarDeixaOPdfEmGeracao()
     {
-        var nota = await Autorizada();
+        using var empresa = new EmpresaTeste(Schema);
+        string id = await Processada(host.Client, empresa);
 
-        var regerar = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/PdfRegerar?id=" + nota.Id);
+        var regerar = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/PdfRegerar?id=" + id);
 
         Assert.True(regerar.GetProperty("ok").GetBoolean());
-        var pdf = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/pdf?id=" + nota.Id);
+        var pdf = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/pdf?id=" + id);
         Assert.False(pdf.GetProperty("ok").GetBoolean());
         Assert.Equal("PDF não disponível para download", pdf.GetProperty("mensagemErro").GetString());
     }
@@ -46,40 +42,42 @@ public class ArquivoTests(StartHost host) : IClassFixture<StartHost>
     [Fact]
     public async Task XmlGuardaIbsCbsNaNfx()
     {
-        var nota = await Autorizada();
+        using var empresa = new EmpresaTeste(Schema);
+        string id = await Processada(host.Client, empresa);
 
-        var xml = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/xml?id=" + nota.Id);
+        var xml = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/xml?id=" + id);
 
-        Assert.Contains("<NFSe>", Arquivo(xml));
-        string nfx = $"FROM NFX WHERE NFX_NFL_SERIE = '{nota.Serie}' AND NFX_NFL_NUM = {nota.Numero}";
-        Assert.Equal(0.1m, Convert.ToDecimal(OdbcDatabase.Scalar("SELECT NFX_ALIQ_IBS_UF " + nfx)));
-        Assert.Equal(0.15m, Convert.ToDecimal(OdbcDatabase.Scalar("SELECT NFX_VALOR_IBS_TOT " + nfx)));
-        Assert.Equal(0.9m, Convert.ToDecimal(OdbcDatabase.Scalar("SELECT NFX_VALOR_CBS " + nfx)));
+        Assert.Contains($"<nNFSe>{Nfl(empresa, "NFX_NUMERO", "NFX")}</nNFSe>", Arquivo(xml));
+        Assert.Equal(0.1m, Convert.ToDecimal(Nfl(empresa, "NFX_ALIQ_IBS_UF", "NFX")));
+        Assert.Equal(0.9m, Convert.ToDecimal(Nfl(empresa, "NFX_ALIQ_CBS", "NFX")));
+        Assert.Equal(9m, Convert.ToDecimal(Nfl(empresa, "NFX_VALOR_CBS", "NFX")));
     }
 
     [Fact]
     public async Task UploadPassaAsNotasDoProtocoloDe1Para2()
     {
-        var nota = await Autorizada();
-        Executar($"UPDATE NFL SET NFL_NT_STATUS_UPLOAD = 1 WHERE NFL_SERIE = '{nota.Serie}' AND NFL_NUM = {nota.Numero}");
+        using var empresa = new EmpresaTeste(Schema);
+        string id = await Processada(host.Client, empresa);
+        Executar($"UPDATE NFL SET NFL_NT_STATUS_UPLOAD = 1 WHERE NFL_SERIE = '{empresa.Serie}'");
 
-        var upload = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/Upload?protocolo=" + nota.Protocolo);
+        var upload = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota/Upload?protocolo=" + Nfl(empresa, "NFL_RPS_PROTOCOLO"));
 
-        Assert.Contains(nota.Id, Arquivo(upload));
-        Assert.Equal(2, Convert.ToInt32(Nfl(nota, "NFL_NT_STATUS_UPLOAD")));
+        Assert.Contains(id, Arquivo(upload));
+        Assert.Equal(2, Convert.ToInt32(Nfl(empresa, "NFL_NT_STATUS_UPLOAD")));
     }
 
     [Fact]
     public async Task NotaNaoAutorizadaERecusada()
     {
-        var nota = await NovaNota();
+        using var empresa = new EmpresaTeste(Schema);
+        string id = await Emitir(host.Client, empresa);
+        await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota?id=" + id);
 
-        var (status, corpo) = await Enviar(host.Client, HttpMethod.Get, "/api/v1/Nota/pdf?id=" + nota.Id);
+        var (status, corpo) = await Enviar(host.Client, HttpMethod.Get, "/api/v1/Nota/pdf?id=" + id);
         Assert.Equal(HttpStatusCode.InternalServerError, status);
         Assert.Equal("XML não disponível para download", corpo.GetProperty("mensagem").GetString());
 
-        await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota?id=" + nota.Id);
-        (status, corpo) = await Enviar(host.Client, HttpMethod.Get, "/api/v1/Nota/Upload?protocolo=" + nota.Protocolo);
+        (status, corpo) = await Enviar(host.Client, HttpMethod.Get, "/api/v1/Nota/Upload?protocolo=" + Nfl(empresa, "NFL_RPS_PROTOCOLO"));
         Assert.Equal(HttpStatusCode.InternalServerError, status);
         Assert.Equal("XML não disponível para download para o protocolo informado", corpo.GetProperty("mensagem").GetString());
     }

@@ -1,40 +1,41 @@
 using System.Net;
-using WelraTia.Tests.Odbc;
-using WelraTia.Tests.Start;
+using WelraTia.Tests.Jobs;
 using static WelraTia.Tests.Jobs6.NotaJobs;
 
 namespace WelraTia.Tests.Jobs6;
 
 /// <summary>GET /api/v1/Nota?id=: the note's status by what the invoice API answers.</summary>
-public class ConsultaTests(StartHost host) : IClassFixture<StartHost>
+[Collection("Programa")]
+public class ConsultaTests(JobsHost host) : IClassFixture<JobsHost>
 {
     [Fact]
     public async Task ProcessandoDepoisAutorizadaComNfx()
     {
-        var nota = await NovaNota();
+        using var empresa = new EmpresaTeste(Schema);
+        string id = await Emitir(host.Client, empresa);
 
-        var processando = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota?id=" + nota.Id);
+        var processando = await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota?id=" + id);
         Assert.Equal("PROCESSANDO", processando.GetProperty("consultaRetorno").GetProperty("status").GetString());
-        Assert.Equal("8", Nfl(nota, "NFL_RPS_STATUS"));
-        Assert.Equal(nota.Protocolo, Nfl(nota, "NFL_RPS_PROTOCOLO"));
+        Assert.Equal("8", Nfl(empresa, "NFL_RPS_STATUS"));
+        Assert.NotEqual(DBNull.Value, Nfl(empresa, "NFL_RPS_PROTOCOLO"));
 
-        var autorizada = (await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota?id=" + nota.Id)).GetProperty("consultaRetorno");
+        var autorizada = (await Resultado(host.Client, HttpMethod.Get, "/api/v1/Nota?id=" + id)).GetProperty("consultaRetorno");
         Assert.Equal("AUTORIZADA", autorizada.GetProperty("situacao").GetString());
-        Assert.Equal("4", Nfl(nota, "NFL_RPS_STATUS"));
-        string nfx = $"FROM NFX WHERE NFX_NFL_SERIE = '{nota.Serie}' AND NFX_NFL_NUM = {nota.Numero}";
-        Assert.Equal(autorizada.GetProperty("numeroNfse").GetString(), OdbcDatabase.Scalar("SELECT NFX_NUMERO " + nfx));
-        Assert.Equal(autorizada.GetProperty("codigoVerificacao").GetString(), OdbcDatabase.Scalar("SELECT NFX_CODIGO_VERIFICACAO " + nfx));
+        Assert.Equal("4", Nfl(empresa, "NFL_RPS_STATUS"));
+        Assert.Equal(autorizada.GetProperty("numeroNfse").GetString(), Nfl(empresa, "NFX_NUMERO", "NFX"));
+        Assert.Equal(autorizada.GetProperty("codigoVerificacao").GetString(), Nfl(empresa, "NFX_CODIGO_VERIFICACAO", "NFX"));
     }
 
     [Fact]
     public async Task RejeitadaGuardaAMensagem()
     {
-        var nota = await NovaNota(TomadorInvalido);
+        using var empresa = new EmpresaTeste(Schema);
+        Executar($"UPDATE PAC SET PAC_NUMCPF = '52998224700' WHERE PAC_REG = {empresa.Cod}");
 
-        await Processar(host.Client, nota);
+        await Processada(host.Client, empresa);
 
-        Assert.Equal("3", Nfl(nota, "NFL_RPS_STATUS"));
-        Assert.Equal($"CPF/CNPJ do tomador inválido: {TomadorInvalido}", Nfl(nota, "NFL_RPS_MENSAGEM"));
+        Assert.Equal("3", Nfl(empresa, "NFL_RPS_STATUS"));
+        Assert.Equal("CPF/CNPJ do tomador inválido: 52998224700", Nfl(empresa, "NFL_RPS_MENSAGEM"));
     }
 
     [Fact]
