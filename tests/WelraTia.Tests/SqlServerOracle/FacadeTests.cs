@@ -16,7 +16,7 @@ namespace WelraTia.Tests.SqlServerOracle;
 public class FacadeTests
 {
     [Fact]
-    public async Task Tipo_do_tenant_escolhe_o_repositorio_ODBC_ou_o_EF()
+    public async Task TipoDoTenantEscolheORepositorioODBCOuOEF()
     {
         var tenants = new TenantsFake(DatabaseType.Odbc);
         // A linha do PostgreSQL fica na transação do escopo, que nunca é confirmada.
@@ -31,7 +31,7 @@ public class FacadeTests
     }
 
     [Fact]
-    public async Task Ini_de_tenant_SQL_Server_Oracle_lida_pela_conexao_EF_do_tenant()
+    public async Task IniDeTenantSQLServerOracleLidaPelaConexaoEFDoTenant()
     {
         var tenants = new TenantsFake(DatabaseType.SqlServer);
         using var db = new TenantDbContext(new DbContextOptionsBuilder<TenantDbContext>().UseSqlite("DataSource=:memory:").Options);
@@ -48,7 +48,7 @@ public class FacadeTests
     [InlineData(DatabaseType.SqlServer, "Microsoft.EntityFrameworkCore.SqlServer")]
     [InlineData(DatabaseType.Oracle, "Oracle.EntityFrameworkCore")]
     [InlineData(DatabaseType.Odbc, null)]
-    public void Conexao_EF_do_tenant_conforme_o_tipo_de_banco(DatabaseType tipo, string? provedor)
+    public void ConexaoEFDoTenantConformeOTipoDeBanco(DatabaseType tipo, string? provedor)
     {
         var services = new ServiceCollection().AddSingleton<ITenantsService>(new TenantsFake(tipo)).BuildServiceProvider();
         var options = new DbContextOptionsBuilder<NotasDbContext>();

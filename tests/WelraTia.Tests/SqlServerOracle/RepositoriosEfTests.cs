@@ -8,7 +8,7 @@ namespace WelraTia.Tests.SqlServerOracle;
 public class RepositoriosEfTests
 {
     [Fact]
-    public async Task Atv_CodigosReforma_de_TabCst_TabNbs_e_Cti_da_cidade()
+    public async Task AtvCodigosReformaDeTabCstTabNbsECtiDaCidade()
     {
         using var db = BancoTeste.Novo(
             new TabCst { TabCstId = 1, TabCstCst = "200", TabCstClassTrib = "200001", TabCstPercReduMunicipal = 60 },
@@ -26,7 +26,7 @@ public class RepositoriosEfTests
     }
 
     [Fact]
-    public async Task Emp_GetByKey_traz_Emp_EmpRenrorio_e_Cde()
+    public async Task EmpGetByKeyTrazEmpEmpRenrorioECde()
     {
         using var db = BancoTeste.Novo(new Emp { EmpCod = 1, EmpCdeCod = 10 }, new EmpRenrorio { EmpRenrorioEmpCod = 1 },
             new Cde { CdeCod = 10, CdeNome = "CAMPINAS" });
@@ -38,7 +38,7 @@ public class RepositoriosEfTests
     }
 
     [Fact]
-    public async Task Mte_tomador_pela_Nfs_da_nota_ou_da_nota_do_medico()
+    public async Task MteTomadorPelaNfsDaNotaOuDaNotaDoMedico()
     {
         using var db = BancoTeste.Novo(
             new Nfs { NfsSerie = "1", NfsTipo = "N", NfsNumero = 5, NfsNflSerieMedico = "M", NfsNflNumMedico = 9 },
@@ -53,7 +53,7 @@ public class RepositoriosEfTests
     }
 
     [Fact]
-    public async Task Nfl_nota_com_setor_empresa_e_dados_de_cancelamento()
+    public async Task NflNotaComSetorEmpresaEDadosDeCancelamento()
     {
         using var db = BancoTeste.Novo(
             new Nfl { NflSerie = "A", NflNum = 1, NflStrEmissor = "S1", NflCancMotCod = "2", NflMotivoCanc = "ERRO" },
@@ -73,7 +73,7 @@ public class RepositoriosEfTests
     }
 
     [Fact]
-    public async Task Pac_tomador_com_responsavel_financeiro_cidade_e_pais()
+    public async Task PacTomadorComResponsavelFinanceiroCidadeEPais()
     {
         using var db = BancoTeste.Novo(new Pac { PacReg = 7 }, new Pdc { PdcPacReg = 7, PdcRespFinCde = 10 },
             new Cde { CdeCod = 10, CdePaiSigla = "BR" }, new Pai { PaiSigla = "BR", PaiNome = "BRASIL" });
@@ -84,7 +84,7 @@ public class RepositoriosEfTests
     }
 
     [Fact]
-    public async Task Escrita_pelo_RepositorySqlServerOracleNotas_grava_no_Commit()
+    public async Task EscritaPeloRepositorySqlServerOracleNotasGravaNoCommit()
     {
         using var db = BancoTeste.Novo();
         var repo = new NfxSqlServerOracleRepository(db);
