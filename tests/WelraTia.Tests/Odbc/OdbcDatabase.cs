@@ -12,8 +12,7 @@ namespace WelraTia.Tests.Odbc;
 /// </summary>
 public static class OdbcDatabase
 {
-    public static readonly string ConnectionString = Environment.GetEnvironmentVariable("WELRA_ODBC")
-        ?? "Driver={PostgreSQL Unicode};Server=127.0.0.1;Port=5432;Database=welra;Uid=welra;Pwd=welra;";
+    public const string ConnectionString = "Driver={PostgreSQL Unicode};Server=127.0.0.1;Port=5432;Database=welra;Uid=welra;Pwd=welra;";
 
     public static string UniqueKey(string prefix, int length) =>
         prefix + Guid.NewGuid().ToString("N")[..(length - prefix.Length)].ToUpperInvariant();

@@ -10,7 +10,7 @@ namespace WelraTia.Tests.Start;
 /// </summary>
 public sealed class StartHost : IAsyncLifetime
 {
-    public const string ConnectionString = "Driver={PostgreSQL Unicode};Server=127.0.0.1;Port=5432;Database=welra;Uid=welra;Pwd=welra;";
+    public const string ConnectionString = Odbc.OdbcDatabase.ConnectionString;
     public const string Token = "welra-local";
 
     private WebApplication _app = null!;
