@@ -27,7 +27,8 @@ public class NflSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfl>,
         var data = await (from nfl in _db.Nfls
                           join str in _db.Strs on nfl.NflStrEmissor equals str.StrCod
                           join emp in _db.Emps on str.StrEmpCod equals (int?)emp.EmpCod
-                          join empRenrorio in _db.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod
+                          join empRenrorio in _db.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod into empRenrorios
+                          from empRenrorio in empRenrorios.DefaultIfEmpty()
                           join cde in _db.Cdes on emp.EmpCdeCod equals (decimal?)cde.CdeCod
                           join atv in _db.Atvs on nfl.NflAtvCod equals atv.AtvCod into atvs
                           from atv in atvs.DefaultIfEmpty()
