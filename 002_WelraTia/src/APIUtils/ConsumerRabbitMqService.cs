@@ -87,7 +87,7 @@ namespace WelraTia.Common.Messaging
                                     _logger.LogError("Erro ao processar " + routingKey + ": " + ex.Message);
                                     Console.WriteLine("Erro ao processar " + routingKey + ": " + ex.Message);
                                     await channel.BasicNackAsync(result.DeliveryTag, multiple: false, requeue: true, cancellationToken: token);
-                                    return;
+                                    break;
                                 }
                             }
                             catch (Exception ex)
@@ -244,7 +244,8 @@ namespace WelraTia.Common.Messaging
                     return;
                 }
                 var context = scope.ServiceProvider.GetRequiredService<CommonDbContext>();
-                await context.Database.CanConnectAsync();
+                if (!await context.Database.CanConnectAsync())
+                    throw new Exception("Sem conexão!");
             }
             catch (Exception ex)
             {

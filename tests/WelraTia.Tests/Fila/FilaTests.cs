@@ -1,9 +1,14 @@
 using System.Net.Http.Json;
+using System.Text;
 using System.Text.Json;
 using APIUtils.Setup;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Extensions.Primitives;
 using RabbitMQ.Client;
+using WelraTia.Common.Exceptions;
+using WelraTia.Common.Messaging;
 using WelraTia.Tests.Jobs;
 using WelraTia.Tests.Start;
 
@@ -11,7 +16,7 @@ namespace WelraTia.Tests.Fila;
 
 /// <summary>
 /// The program with the queue on, against the RabbitMQ of scripts/hosts.sh (exchange and queues of its own, by a unique
-/// "Api" name) and the stand-ins of stubs/.
+/// "Api" name) and the stand-ins of stubs/. A second tenant, token "fora", is a SQL Server on a closed port.
 /// </summary>
 [Collection("Programa")]
 public sealed class FilaTests : IAsyncLifetime
@@ -22,7 +27,9 @@ public sealed class FilaTests : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        _app = new WelraTia.Setup.ApplicationSetup(["--urls=http://127.0.0.1:0", "--RabbitMq:Enabled=true", "--Api=" + _api],
+        _app = new WelraTia.Setup.ApplicationSetup(["--urls=http://127.0.0.1:0", "--RabbitMq:Enabled=true", "--Api=" + _api,
+            "--Tenants:1:Name=fora", "--Tenants:1:Token=fora", "--Tenants:1:DatabaseType=SqlServer",
+            "--Tenants:1:ConnectionString=Server=127.0.0.1,1;Database=welra;User Id=sa;Password=x;TrustServerCertificate=true;Connect Timeout=3"],
             "WelraTia", "v1", "Testes", new ApplicationSetupOptions { UseAuthToken = true, AuthEndpointSegments = ["/api/"] })
             .ConfigureAndBuildApplication();
         await _app.StartAsync();
@@ -47,6 +54,15 @@ public sealed class FilaTests : IAsyncLifetime
     public async Task QueuedNotesAreEmittedAndConsultedInTheBackgroundUntilAuthorized()
     {
         using var empresa = new EmpresaTeste();
+        var fora = new Dictionary<string, StringValues> { ["Authorization"] = "Bearer fora" };
+        using (var scope = _app.Services.CreateScope())
+            await Assert.ThrowsAsync<GalronixDbException>(() => new Consumidor().Pronto(scope, fora));
+        // A consult of the tenant whose database is down goes back to the queue; the consumer goes on with the others.
+        var factory = new ConnectionFactory { HostName = "127.0.0.1" };
+        await using (var connection = await factory.CreateConnectionAsync())
+        await using (var channel = await connection.CreateChannelAsync())
+            await channel.BasicPublishAsync($"nota-exchange_{_api}", $"nota-consultar_{_api}", false,
+                new BasicProperties { Headers = new Dictionary<string, object?> { ["Authorization"] = "Bearer fora" } }, Encoding.UTF8.GetBytes("[\"fora\"]"));
 
         Assert.Equal("Notas em fila de processamento.", (await EmitirNota(empresa.Notas)).GetProperty("resultado").GetString());
 
@@ -63,6 +79,11 @@ public sealed class FilaTests : IAsyncLifetime
         await _app.Services.GetRequiredService<IConnection>().CloseAsync();
         Assert.Equal("RabbitMQ não disponível. Serviço de consumo pausado.", (await EmitirNota(outra.Notas)).GetProperty("mensagem").GetString());
         Assert.Equal("1", outra.Nfl(1));
+    }
+
+    private sealed class Consumidor() : ConsumerRabbitMqService(null!, null!, NullLogger<ConsumerRabbitMqService>.Instance)
+    {
+        public Task Pronto(IServiceScope scope, Dictionary<string, StringValues> headers) => DatabaseIsReady(scope, headers);
     }
 
     private async Task<JsonElement> EmitirNota(object corpo)
