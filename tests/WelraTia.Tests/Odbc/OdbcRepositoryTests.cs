@@ -79,6 +79,20 @@ public class OdbcRepositoryTests
     }
 
     [Fact]
+    public async Task SectorRateComesBeforeTheDefaultSectorRate()
+    {
+        int empresa = UniqueId();
+        Execute($"INSERT INTO EMP_IMP (EMP_I_ID, EMP_I_EMP_COD, EMP_I_STR_COD_UNID, EMP_I_COD, EMP_I_ESCOPO, EMP_I_ALIQUOTA) VALUES ({UniqueId()}, {empresa}, '999', 'IR', 'R', 1.5)");
+        Execute($"INSERT INTO EMP_IMP (EMP_I_ID, EMP_I_EMP_COD, EMP_I_STR_COD_UNID, EMP_I_COD, EMP_I_ESCOPO, EMP_I_ALIQUOTA) VALUES ({UniqueId()}, {empresa}, '001', 'IR', 'R', 1.0)");
+
+        using var scope = NewScope();
+        var empImp = scope.ServiceProvider.GetRequiredService<IEmpImpOdbcRepository>();
+
+        Assert.Equal(1.0m, await empImp.GetAliquotaConsiderandoSetorDefault(empresa, "IR", "001"));
+        Assert.Equal(1.5m, await empImp.GetAliquotaConsiderandoSetorDefault(empresa, "IR", "002"));
+    }
+
+    [Fact]
     public async Task NfsUpdateFindsTheRowByItsNumber()
     {
         string serie = UniqueKey("F", 5);

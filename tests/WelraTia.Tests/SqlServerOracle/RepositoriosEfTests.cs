@@ -38,6 +38,16 @@ public class RepositoriosEfTests
     }
 
     [Fact]
+    public async Task EmpImpAliquotaDoSetorAntesDaDoSetorPadrao()
+    {
+        using var db = BancoTeste.Novo(
+            new EmpImp { EmpIId = 1, EmpIEmpCod = 1, EmpIStrCodUnid = "999", EmpICod = "IR", EmpIEscopo = "R", EmpIAliquota = 1.5m },
+            new EmpImp { EmpIId = 2, EmpIEmpCod = 1, EmpIStrCodUnid = "001", EmpICod = "IR", EmpIEscopo = "R", EmpIAliquota = 1.0m });
+
+        Assert.Equal(1.0m, await new EmpImpSqlServerOracleRepository(db).GetAliquotaConsiderandoSetorDefault(1, "IR", "001"));
+    }
+
+    [Fact]
     public async Task MteTomadorPelaNfsDaNotaOuDaNotaDoMedico()
     {
         using var db = BancoTeste.Novo(

@@ -54,7 +54,8 @@ namespace WelraTia.Notas.Repository.MaxDB
                     WHERE EMP_I_EMP_COD = {codigoEmpresa}
                       AND EMP_I_ESCOPO = 'R'
                       AND EMP_I_COD = '{imposto?.Replace("'", "''")}'
-                      AND EMP_I_STR_COD_UNID IN ('999', '{codigoSetor?.Replace("'", "''")}')"
+                      AND EMP_I_STR_COD_UNID IN ('999', '{codigoSetor?.Replace("'", "''")}')
+                    ORDER BY CASE WHEN EMP_I_STR_COD_UNID = '999' THEN 1 ELSE 0 END"
       ;
 
       EmpImp empIImp = await base.QueryFirstOrDefaultAsync<EmpImp>(query);

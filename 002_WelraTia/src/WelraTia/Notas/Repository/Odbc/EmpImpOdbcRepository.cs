@@ -49,7 +49,8 @@ public class EmpImpOdbcRepository : ConnectionOdbcRepository, IEmpImpOdbcReposit
                     WHERE EMP_I_EMP_COD = {codigoEmpresa}
                       AND EMP_I_ESCOPO = 'R'
                       AND EMP_I_COD = '{imposto?.Replace("'", "''")}'
-                      AND EMP_I_STR_COD_UNID IN ('999', '{codigoSetor?.Replace("'", "''")}')";
+                      AND EMP_I_STR_COD_UNID IN ('999', '{codigoSetor?.Replace("'", "''")}')
+                    ORDER BY CASE WHEN EMP_I_STR_COD_UNID = '999' THEN 1 ELSE 0 END";
 
         var empImp = await QueryFirstOrDefaultAsync<EmpImp>(sql);
 

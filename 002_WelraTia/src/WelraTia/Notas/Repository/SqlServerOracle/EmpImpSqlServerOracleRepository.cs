@@ -34,6 +34,7 @@ namespace WelraTia.Notas.Repository.SqlServerOracle
                 && e.EmpIEscopo == "R"
                 && e.EmpICod == imposto
                 && (e.EmpIStrCodUnid == "999" || e.EmpIStrCodUnid == codigoSetor))
+                .OrderBy(e => e.EmpIStrCodUnid == "999")
                 .Select(e => e.EmpIAliquota)
                 .ToListAsync();
             return results.FirstOrDefault();
