@@ -44,6 +44,6 @@ public class ConsultaTests(JobsHost host) : IClassFixture<JobsHost>
         var (status, corpo) = await Enviar(host.Client, HttpMethod.Get, "/api/v1/Nota?id=j6-desconhecido");
 
         Assert.Equal(HttpStatusCode.InternalServerError, status);
-        Assert.StartsWith("Erro Nfl GetById: j6-desconhecido.", corpo.GetProperty("mensagem").GetString());
+        Assert.Equal("Nfl não encontrada para ID: j6-desconhecido", corpo.GetProperty("mensagem").GetString());
     }
 }

@@ -23,6 +23,6 @@ public class EmitirNfxTests(JobsHost host) : IClassFixture<JobsHost>
         Assert.Equal("4321|J6ABC", Nfl(empresa, "CONCAT_WS('|', NFX_NUMERO, NFX_CODIGO_VERIFICACAO)", "NFX"));
         Assert.Equal(3, Convert.ToInt32(Nfl(empresa, "NFL_NT_STATUS_UPLOAD")));
         Assert.False(resultado[1].GetProperty("ok").GetBoolean());
-        Assert.StartsWith($"Erro Nfl GetByKey: {empresa.Serie}, 9.", resultado[1].GetProperty("mensagemErro").GetString());
+        Assert.Equal($"Nfl não encontrada para série: {empresa.Serie}, número: 9", resultado[1].GetProperty("mensagemErro").GetString());
     }
 }

@@ -89,6 +89,10 @@ public class NflRepository:INflRepository, IRepository<Nfl>
             }
             return nfl;
         }
+        catch (NotFoundException)
+        {
+            throw;
+        }
         catch (Exception e)
         {
             throw new GalronixDbException($"Erro Nfl GetByKey: {serie}, {numero}. Erro: {e.Message}", e);
@@ -114,6 +118,10 @@ public class NflRepository:INflRepository, IRepository<Nfl>
                 throw new NotFoundException($"Nfl não encontrada para ID: {id}");
             }
             return nfl;
+        }
+        catch (NotFoundException)
+        {
+            throw;
         }
         catch (Exception e)
         {
@@ -280,6 +288,10 @@ public class NflRepository:INflRepository, IRepository<Nfl>
             }
             return nfl;
         }
+        catch (NotFoundException)
+        {
+            throw;
+        }
         catch (Exception e)
         {
             throw new GalronixDbException($"Erro Nfl GetByIdIntegracao: {id}. Erro: {e.Message}", e);
@@ -305,6 +317,10 @@ public class NflRepository:INflRepository, IRepository<Nfl>
                 throw new NotFoundException($"Nenhuma Nfl encontrada para protocolo: {protocolo}");
             }
             return nfls;
+        }
+        catch (NotFoundException)
+        {
+            throw;
         }
         catch (Exception e)
         {
