@@ -51,6 +51,24 @@ public class JobsTests(JobsHost host) : IClassFixture<JobsHost>
     }
 
     [Fact]
+    public async Task TesteJsonTakesALegalEntityResponsibleWithoutCityFromMte()
+    {
+        using var empresa = new EmpresaTeste();
+        JobsHost.Execute($"""
+            DELETE FROM NFS WHERE NFS_SERIE = 'M' AND NFS_TIPO = 'NS' AND NFS_NUMERO = {empresa.Cod}; DELETE FROM MTE WHERE MTE_SERIE = {empresa.Cod};
+            UPDATE NFL SET NFL_IND_PAC_RESP = 'N' WHERE NFL_SERIE = '{empresa.Serie}' AND NFL_NUM = 1;
+            INSERT INTO NFS (NFS_SERIE, NFS_TIPO, NFS_NUMERO, NFS_NFL_SERIE, NFS_NFL_NUM) VALUES ('M', 'NS', {empresa.Cod}, '{empresa.Serie}', 1);
+            INSERT INTO MTE (MTE_SERIE, MTE_SEQ, MTE_IND_PAC_RESP, MTE_FIS_JUR, MTE_NFS_SERIE, MTE_NFS_TIPO, MTE_NFS_NUMERO, MTE_NUM_CGC, MTE_RESP_NOME, MTE_PAC_REG)
+              VALUES ({empresa.Cod}, 1, 'N', 'J', 'M', 'NS', {empresa.Cod}, '{empresa.Cnpj}', 'Responsavel Ltda', {empresa.Cod})
+            """);
+
+        var resultado = await host.Post("/api/v1/NotaTeste/TesteJson", empresa.Notas[..1]);
+
+        var tomador = resultado[0].GetProperty("nfses").GetProperty("tomador");
+        Assert.Equal((empresa.Cnpj, "Responsavel Ltda"), (tomador.GetProperty("cpfCnpj").GetString(), tomador.GetProperty("razaoSocial").GetString()));
+    }
+
+    [Fact]
     public async Task EmpresaPostsTheCompanyTheFirstTimeAndPatchesItThen()
     {
         using var empresa = new EmpresaTeste();
@@ -63,18 +81,20 @@ public class JobsTests(JobsHost host) : IClassFixture<JobsHost>
     }
 
     [Fact]
-    public async Task CompanyWithoutEmpRenrorioAndRequestWithoutAmbienteGetTheCodesMessages()
+    public async Task CompanyWithoutEmpRenrorioRequestWithoutAmbienteAndNoNotesGetTheCodesMessages()
     {
         using var semRenrorio = new EmpresaTeste(renrorio: false);
         using var empresa = new EmpresaTeste();
 
         var semDados = await host.Post("/api/v1/Nota/SemFila", semRenrorio.Notas[..1]);
         var semAmbiente = await host.Post("/api/v1/Nota/SemFila", empresa.Notas[..1], ambiente: null);
+        var semNotas = await host.Post("/api/v1/Nota/SemFila", Array.Empty<object>());
         var empresaSemAmbiente = await host.Post($"/api/v1/Nota/Empresa?id={empresa.Cod}", null, ambiente: null);
 
         Assert.Equal("Dados da Empresa Emissora (Galronix) não configurados", semDados[0].GetProperty("mensagemErro").GetString());
         Assert.Equal("3|Dados da Empresa Emissora (Galronix) não configurados", semRenrorio.Nfl(1));
         Assert.Equal("O ambiente é obrigatório", semAmbiente[0].GetProperty("mensagemErro").GetString());
+        Assert.Equal("Chave de acesso não informada", semNotas.GetProperty("mensagem").GetString());
         Assert.Equal("O ambiente é obrigatório", empresaSemAmbiente.GetProperty("mensagemErro").GetString());
     }
 }

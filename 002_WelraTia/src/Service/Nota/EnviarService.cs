@@ -90,10 +90,13 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
         catch (Exception e)
         {
             Console.WriteLine("Erro " + e.Message);
+            throw;
         }
-
-        if (_FazUpdate)
-            await AtualizarStatusNotaBackground(_models.ToArray(), "3");
+        finally
+        {
+            if (_FazUpdate)
+                await AtualizarStatusNotaBackground(_models.ToArray(), "3");
+        }
 
         return retornos;
     }
@@ -237,9 +240,16 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
 
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                foreach (var nota in retorno.Notas)
+                {
+                    var model = await _nflRepo.GetByKey(nota.Serie, nota.Numero);
+                    model.NflRpsStatus = "3";
+                    model.NflRpsMensagem = "Erro durante tratamento na API " + e.Message;
+                    _nflRepo.Update(model);
+                    _models.RemoveAll(n => n.Serie == model.NflSerie && n.Numero == model.NflNum);
+                }
             }
         }
 

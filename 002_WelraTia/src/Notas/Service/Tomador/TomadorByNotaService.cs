@@ -115,7 +115,7 @@ namespace WelraTia.Notas.Service.Tomador
                 case "J":
                     tomador.TipoPessoa = "J";
                     tomador.CpfCnpj = dtoMte.Mte.MteNumCgc?.Trim();
-                    tomador.NomeFantasia = (await empRepo.GetNomeFantasiaByCnpjAndCidade(dtoMte.Mte.MteNumCgc?.Trim(), dtoMte.Cde.CdeCod))?.Trim();
+                    tomador.NomeFantasia = (await empRepo.GetNomeFantasiaByCnpjAndCidade(dtoMte.Mte.MteNumCgc?.Trim(), dtoMte.Cde?.CdeCod))?.Trim();
                     break;
                 case "E":
                         //Mantendo o ripd mas enviando o CPF ja que o return do webservice e os dados do exportador estao incorretos
