@@ -38,6 +38,19 @@ public class CancelamentoTests(JobsHost host) : IClassFixture<JobsHost>
         Assert.Equal(DBNull.Value, JobsHost.Scalar($"SELECT MNS_NFL_NUM FROM MNS WHERE MNS_SERIE = {empresa.Cod} AND MNS_NUM = 6", Schema));
     }
 
+    [Fact]
+    public async Task EmpresaSemEmpRenrorioSolicitaSemMotivo()
+    {
+        using var empresa = new EmpresaTeste(Schema);
+        await Processada(host.Client, empresa);
+        Executar($"DELETE FROM EMP_RENRORIO WHERE EMP_RENRORIO_EMP_COD = {empresa.Cod}");
+
+        var solicitacao = await Resultado(host.Client, HttpMethod.Post, "/api/v1/Nota/cancelar", new { serie = empresa.Serie, numero = 1 });
+
+        Assert.True(solicitacao.GetProperty("ok").GetBoolean());
+        Assert.Equal("6", Nfl(empresa, "NFL_RPS_STATUS"));
+    }
+
     // A motivo shorter than 15 characters: the stand-in rejects the cancellation. EMP_RENRORIO_RESOLVER_CANC N gives its
     // message back and the note to status 4; S has the note resolved at the invoice API, and it waits at status 6.
     [Theory]

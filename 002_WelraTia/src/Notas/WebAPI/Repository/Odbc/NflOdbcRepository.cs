@@ -350,7 +350,7 @@ namespace WelraTia.Notas.Repository.Odbc
 
             var query = await QueryFirstOrDefaultAsync<EmpRenrorio>(sql);
 
-            return query.EmpRenrorioNtLayout == 1;
+            return query?.EmpRenrorioNtLayout == 1;
         }
 
         public async Task<DtoCancelamento> GetDadosCancelamento(string serie, int numero)
@@ -374,10 +374,10 @@ namespace WelraTia.Notas.Repository.Odbc
 
             var dadosCancelamento = new DtoCancelamento
             {
-                CodigoMotivo = tabelaNfl.NflCancMotCod,
-                MotivoCancelamento = tabelaNfl.NflMotivoCanc,
-                CodigoMotivoFixo = tabelaEmpRenrorio.EmpRenrorioNtMotCancFixo,
-                EnviaCodigoCancelamento = tabelaEmpRenrorio.EmpRenrorioNtMotCancEnvia
+                CodigoMotivo = tabelaNfl?.NflCancMotCod,
+                MotivoCancelamento = tabelaNfl?.NflMotivoCanc,
+                CodigoMotivoFixo = tabelaEmpRenrorio?.EmpRenrorioNtMotCancFixo,
+                EnviaCodigoCancelamento = tabelaEmpRenrorio?.EmpRenrorioNtMotCancEnvia
             };
 
             return dadosCancelamento;
