@@ -237,6 +237,10 @@ public class NflMaxDbRepository(TransactionContextMaxDb ctx,
           NFL.NFL_CTI_COD_TRIB AS NflCtiCodTrib,
           NFL.NFL_ATV_COD AS NflAtvCod,
           NFL.NFL_OBS AS NflObs,
+          NFL.NFL_IMPOSTOS AS NflImpostos,
+          NFL.NFL_JUROS_MULTA AS NflJurosMulta,
+          NFL.NFL_USR_LOGIN AS NflUsrLogin,
+          NFL.NFL_RPS_REAPROVEITAR AS NflRpsReaproveitar,
           NFL.NFL_DTHR_CANC AS NflDtHrCanc,
           NFL.NFL_USR_LOGIN_CANC AS NflUsrLoginCanc";
     }

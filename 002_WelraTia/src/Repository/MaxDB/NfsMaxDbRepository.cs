@@ -51,7 +51,7 @@ public class NfsMaxDbRepository(TransactionContextMaxDb ctx) : ConnectionMaxDbRe
                         NFS_NFL_SERIE_MEDICO = {InsereStringSeNulo(tabela.NfsNflSerieMedico)},
                         NFS_NFL_NUM_MEDICO = {InsereIntegerSeNulo(tabela.NfsNflNumMedico)}
                     WHERE NFS_SERIE = '{EscapaAspas(tabela.NfsSerie)}'
-                      AND NFS_NUM = {tabela.NfsNumero}
+                      AND NFS_NUMERO = {tabela.NfsNumero}
                       AND NFS_TIPO = '{EscapaAspas(Convert.ToString(tabela.NfsTipo))}'";
         ExecuteAsync(sql).Wait();
     }

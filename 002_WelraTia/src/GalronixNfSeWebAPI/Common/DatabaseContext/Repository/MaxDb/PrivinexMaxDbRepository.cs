@@ -17,7 +17,7 @@ namespace WelraTia.Common.DatabaseContext.Repository.MaxDb
         {
             return @"PRIVINEX.PRIVINEX_ID AS Id,
            PRIVINEX.PRIVINEX_TYPE AS Type,
-           PRIVINEX.PRIVINEX_IP AS From,
+           PRIVINEX.PRIVINEX_IP AS ""From"",
            PRIVINEX.PRIVINEX_REQUEST_TIME AS RequestTime,
            PRIVINEX.PRIVINEX_METHOD AS Method,
            PRIVINEX.PRIVINEX_PATH AS Path,
