@@ -58,9 +58,7 @@ public sealed class FilaTests : IAsyncLifetime
         using (var scope = _app.Services.CreateScope())
             await Assert.ThrowsAsync<GalronixDbException>(() => new Consumidor().Pronto(scope, fora));
         // A consult of the tenant whose database is down goes back to the queue; the consumer goes on with the others.
-        var factory = new ConnectionFactory { HostName = "127.0.0.1" };
-        await using (var connection = await factory.CreateConnectionAsync())
-        await using (var channel = await connection.CreateChannelAsync())
+        await using (var channel = await _app.Services.GetRequiredService<IConnection>().CreateChannelAsync())
             await channel.BasicPublishAsync($"nota-exchange_{_api}", $"nota-consultar_{_api}", false,
                 new BasicProperties { Headers = new Dictionary<string, object?> { ["Authorization"] = "Bearer fora" } }, Encoding.UTF8.GetBytes("[\"fora\"]"));
 
