@@ -242,7 +242,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
             }
             catch (Exception e)
             {
-                foreach (var nota in retorno.Notas)
+                foreach (var nota in retorno.Notas.Where(n => _models.Any(m => m.Serie == n.Serie && m.Numero == n.Numero)))
                 {
                     var model = await _nflRepo.GetByKey(nota.Serie, nota.Numero);
                     model.NflRpsStatus = "3";
