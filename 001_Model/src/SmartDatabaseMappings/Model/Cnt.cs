@@ -1,15 +1,18 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using Microsoft.EntityFrameworkCore;
+
 namespace SmartDatabaseMappings.Model;
 
-[System.ComponentModel.DataAnnotations.Schema.Table("CNT")]
-[Microsoft.EntityFrameworkCore.PrimaryKeyAttribute("CntTipo", "CntSerie")]
+[Table("CNT")]
+[PrimaryKey("CntTipo", "CntSerie")]
 public class Cnt
 {
-    [System.ComponentModel.DataAnnotations.Schema.Column("CNT_TIPO")]
-    public string? CntTipo { get; set; }
+    [Column("CNT_TIPO")]
+    public string CntTipo { get; set; }
 
-    [System.ComponentModel.DataAnnotations.Schema.Column("CNT_SERIE")]
+    [Column("CNT_SERIE")]
     public short CntSerie { get; set; }
 
-    [System.ComponentModel.DataAnnotations.Schema.Column("CNT_NUM")]
+    [Column("CNT_NUM")]
     public int? CntNum { get; set; }
 }

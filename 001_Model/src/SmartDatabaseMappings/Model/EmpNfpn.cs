@@ -4,13 +4,13 @@ using Microsoft.EntityFrameworkCore;
 
 namespace SmartDatabaseMappings.Model
 {
-[PrimaryKey("EmpNfPnCod")]
+[PrimaryKey("EmpNfpnCod")]
 [Table("EMP_NFPN")]
 public class EmpNfpn: ModelBase
 {
   
     [Column("EMP_NFPN_COD")]
-    public int EmpNfPnCod { get; set; }
+    public int EmpNfpnCod { get; set; }
   
     [Column("EMP_NFPN_UNI_TABINDOP_ID")]
     public int? EmpNfpnUniTabIndOpId { get; set; }

@@ -8,25 +8,25 @@ namespace SmartDatabaseMappings.Model;
 [PrimaryKey("NfsSerie", "NfsTipo", "NfsNumero")]
 public class Nfs : ModelBase
 {
-    private string _NfsSerie;
-    private string _NfsTipo;
-    private string _NfsNflSerie;
-    private string _NfsNflSerieMedico;
+    private string _nfsSerie;
+    private string _nfsTipo;
+    private string _nfsNflSerie;
+    private string _nfsNflSerieMedico;
 
     [Column("NFS_SERIE")]
     [StringLength(1)]
     public string NfsSerie
     {
-        get => _NfsSerie;
-        set => _NfsSerie = Truncate(value, 1);
+        get => _nfsSerie;
+        set => _nfsSerie = Truncate(value, 1);
     }
 
     [Column("NFS_TIPO")]
     [StringLength(2)]
     public string NfsTipo
     {
-        get => _NfsTipo;
-        set => _NfsTipo = Truncate(value, 2);
+        get => _nfsTipo;
+        set => _nfsTipo = Truncate(value, 2);
     }
 
     [Column("NFS_NUMERO")]
@@ -40,8 +40,8 @@ public class Nfs : ModelBase
     [StringLength(5)]
     public string NfsNflSerie
     {
-        get => _NfsNflSerie;
-        set => _NfsNflSerie = Truncate(value, 5);
+        get => _nfsNflSerie;
+        set => _nfsNflSerie = Truncate(value, 5);
     }
 
     [Column("NFS_NFL_NUM")]
@@ -55,8 +55,8 @@ public class Nfs : ModelBase
     [StringLength(5)]
     public string NfsNflSerieMedico
     {
-        get => _NfsNflSerieMedico;
-        set => _NfsNflSerieMedico = Truncate(value, 5);
+        get => _nfsNflSerieMedico;
+        set => _nfsNflSerieMedico = Truncate(value, 5);
     }
 
     [Column("NFS_NFL_NUM_MEDICO")]
