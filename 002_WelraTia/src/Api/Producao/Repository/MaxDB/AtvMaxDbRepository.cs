@@ -8,7 +8,6 @@ using WelraTia.Notas.DatabaseContext.DTO;
 using WelraTia.Notas.DatabaseContext.Model;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Repository.MaxDB.Interface;
-using WelraTia.Notas.Repository.MaxDb;
 
 namespace WelraTia.Notas.Repository.MaxDB
 {

@@ -7,7 +7,7 @@ using WelraTia.Notas.DatabaseContext.Model;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Repository.MaxDB.Interface;
 
-namespace WelraTia.Notas.Repository.MaxDb
+namespace WelraTia.Notas.Repository.MaxDB
 {
   public class EmpCfgMaxDbRepository : ConnectionMaxDbRepository, IEmpCfgMaxDbRepository, IEmpCfgRepository
     {
