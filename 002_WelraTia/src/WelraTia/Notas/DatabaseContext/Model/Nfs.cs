@@ -11,18 +11,18 @@ namespace WelraTia.Notas.DatabaseContext.Model
         [Column("NFS_SERIE")]
         [StringLength(1)]
         public string NfsSerie { 
-            get => _NfsSerie?.Trim(); 
-            set => _NfsSerie = Normalize(value, 1);
+            get => _nfsSerie?.Trim(); 
+            set => _nfsSerie = Normalize(value, 1);
         }
-        private string _NfsSerie;
+        private string _nfsSerie;
 
         [Column("NFS_TIPO")]
         [StringLength(2)]
         public string NfsTipo {
-            get => _NfsTipo?.Trim(); 
-            set => _NfsTipo = Normalize(value, 2);
+            get => _nfsTipo?.Trim(); 
+            set => _nfsTipo = Normalize(value, 2);
         }
-        private string _NfsTipo;
+        private string _nfsTipo;
 
         [Column("NFS_NUMERO")]
         public int NfsNumero { get; set; }
@@ -30,10 +30,10 @@ namespace WelraTia.Notas.DatabaseContext.Model
         [Column("NFS_NFL_SERIE")]
         [StringLength(5)]
         public string NfsNflSerie {
-            get => _NfsNflSerie?.Trim(); 
-            set => _NfsNflSerie = Normalize(value, 5);
+            get => _nfsNflSerie?.Trim(); 
+            set => _nfsNflSerie = Normalize(value, 5);
         }
-        private string _NfsNflSerie;
+        private string _nfsNflSerie;
 
         [Column("NFS_NFL_NUM")]
         public int? NfsNflNum { get; set; }
@@ -41,10 +41,10 @@ namespace WelraTia.Notas.DatabaseContext.Model
         [Column("NFS_NFL_SERIE_MEDICO")]
         [StringLength(5)]
         public string NfsNflSerieMedico {
-            get => _NfsNflSerieMedico?.Trim(); 
-            set => _NfsNflSerieMedico = Normalize(value, 5);
+            get => _nfsNflSerieMedico?.Trim(); 
+            set => _nfsNflSerieMedico = Normalize(value, 5);
         }
-        private string _NfsNflSerieMedico;
+        private string _nfsNflSerieMedico;
 
         [Column("NFS_NFL_NUM_MEDICO")]
         public int? NfsNflNumMedico { get; set; }
