@@ -281,7 +281,7 @@ public class EmpRenrorio : ModelBase
     private string? _empRenrorioEnvIbsCbsAliq;
     [Column("EMP_RENRORIO_ENV_IBS_CBS_ALIQ")]
     [StringLength(1)]
-    public string EmpRenrorioEnvIbsCbsALiq{
+    public string EmpRenrorioEnvIbsCbsAliq{
         get => _empRenrorioEnvIbsCbsAliq?.Trim() ?? "N";
         set => _empRenrorioEnvIbsCbsAliq = Normalize(value, 1)?.Trim();
     }
