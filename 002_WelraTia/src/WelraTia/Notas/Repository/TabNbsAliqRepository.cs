@@ -11,7 +11,7 @@ namespace WelraTia.Notas.Repository
 {
     public class TabNbsAliqRepository : ITabNbsAliqRepository
     {
-        private ITabNbsAliqSqlServerOracleRepository repositorySqlServerOrcale;
+        private ITabNbsAliqSqlServerOracleRepository repositorySqlServerOracle;
         private ITabNbsAliqOdbcRepository repositoryOdbc;
         private ITenantsService _tenantsService;
 
@@ -19,7 +19,7 @@ namespace WelraTia.Notas.Repository
                                   ITabNbsAliqOdbcRepository repoOdbc,
                                   ITenantsService tenantsService)
         {
-            repositorySqlServerOrcale = repoServerOracle;
+            repositorySqlServerOracle = repoServerOracle;
             repositoryOdbc = repoOdbc;
             _tenantsService = tenantsService;
         }
@@ -33,7 +33,7 @@ namespace WelraTia.Notas.Repository
                     repositoryOdbc.Add(tabela);
                     return;
                 }
-                repositorySqlServerOrcale.Add(tabela);
+                repositorySqlServerOracle.Add(tabela);
             }
             catch (Exception ex)
             {
@@ -50,7 +50,7 @@ namespace WelraTia.Notas.Repository
                     await repositoryOdbc.Commit();
                     return;
                 }
-                await repositorySqlServerOrcale.Commit();
+                await repositorySqlServerOracle.Commit();
             }
             catch (Exception ex)
             {
@@ -67,7 +67,7 @@ namespace WelraTia.Notas.Repository
                     repositoryOdbc.Delete(tabela);
                     return;
                 }
-                repositorySqlServerOrcale.Delete(tabela);
+                repositorySqlServerOracle.Delete(tabela);
             }
             catch (Exception ex)
             {
@@ -83,7 +83,7 @@ namespace WelraTia.Notas.Repository
                 {
                     return await repositoryOdbc.GetByFilter(tabNbsId, codigoEmpresa, uf, dataEmissao);
                 }
-                return await repositorySqlServerOrcale.GetByFilter(tabNbsId, codigoEmpresa, uf, dataEmissao);
+                return await repositorySqlServerOracle.GetByFilter(tabNbsId, codigoEmpresa, uf, dataEmissao);
             }
             catch (Exception ex)
             {
@@ -100,7 +100,7 @@ namespace WelraTia.Notas.Repository
                     repositoryOdbc.Update(tabela);
                     return;
                 }
-                repositorySqlServerOrcale.Update(tabela);
+                repositorySqlServerOracle.Update(tabela);
             }
             catch (Exception ex)
             {
