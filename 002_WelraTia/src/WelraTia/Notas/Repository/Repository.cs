@@ -6,14 +6,14 @@ namespace WelraTia.Notas.Repository
     public class Repository<T> : IRepository<T>
     where T : class
     {
-        private NotasDbContext ng;
+        private NotasDbContext _db;
         public Repository(NotasDbContext db)
         {
-            ng = db;
+            _db = db;
         }
         public void Add(T tabela)
         {
-            ng.Add(tabela);
+            _db.Add(tabela);
         }
 
     }

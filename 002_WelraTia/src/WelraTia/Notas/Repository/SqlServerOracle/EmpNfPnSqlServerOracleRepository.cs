@@ -7,24 +7,24 @@ namespace WelraTia.Notas.Repository.SqlServerOracle;
 
 public class EmpNfPnSqlServerOracleRepository : IEmpNfPnSqlServerOracleRepository
 {
-    private NotasDbContext ws;
+    private NotasDbContext _db;
 
     public EmpNfPnSqlServerOracleRepository(NotasDbContext db)
     {
-        ws = db;
+        _db = db;
     }
 
     public async Task<EmpNfpn> GetByKey(int codigoEmpresa)
     {
-        List<EmpNfpn> query = await ws.EmpNfpns.Where(e => e.EmpNfpnCod == codigoEmpresa).ToListAsync();
+        List<EmpNfpn> query = await _db.EmpNfpns.Where(e => e.EmpNfpnCod == codigoEmpresa).ToListAsync();
         return query.FirstOrDefault();
     }
 
     public async Task<string> GetCodigoOperacao(int codigoEmpresa)
     {
         #pragma warning disable CS0618 // Tipo ou membro é obsoleto
-        var result = await ws.EmpNfpns
-        .Join(ws.TabIndOps,
+        var result = await _db.EmpNfpns
+        .Join(_db.TabIndOps,
             emp_nfpn => emp_nfpn.EmpNfpnUniTabIndOpId,
             tabindop => tabindop.TabIndOpId,
             (emp_nfpn, tabindop) => new { emp_nfpn, tabindop })
