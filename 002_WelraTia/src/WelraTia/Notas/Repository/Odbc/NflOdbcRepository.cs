@@ -348,9 +348,9 @@ namespace WelraTia.Notas.Repository.Odbc
                     WHERE NFL.NFL_SERIE = '{EscapaAspas(serie)}'
                       AND NFL.NFL_NUM = {numero}";
 
-            var query = await QueryFirstOrDefaultAsync<EmpRenrorio>(sql);
+            var empRenrorio = await QueryFirstOrDefaultAsync<EmpRenrorio>(sql);
 
-            return query?.EmpRenrorioNtLayout == 1;
+            return empRenrorio?.EmpRenrorioNtLayout == 1;
         }
 
         public async Task<DtoCancelamento> GetDadosCancelamento(string serie, int numero)

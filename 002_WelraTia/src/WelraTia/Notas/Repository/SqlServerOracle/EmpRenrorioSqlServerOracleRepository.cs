@@ -34,10 +34,10 @@ public class EmpRenrorioSqlServerOracleRepository : IEmpRenrorioSqlServerOracleR
             .Select(e => e.EmpRenrorioResolverCanc)
             .ToListAsync();
             
-        var empRenrorio = query.FirstOrDefault();
-        if (empRenrorio == null)
+        var resolverCanc = query.FirstOrDefault();
+        if (resolverCanc == null)
             return false;
             
-        return (empRenrorio ?? "N") == "S";
+        return (resolverCanc ?? "N") == "S";
     }
 }

@@ -126,14 +126,14 @@ public class NflSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfl>,
 
     public async Task<int?> GetEmpresaEmitenteByKey(string serie, int numero)
     {
-        var empregados = await (from e in _db.Nfls
+        var empresas = await (from e in _db.Nfls
                                 join str in _db.Strs on e.NflStrEmissor equals str.StrCod
                                 join emp in _db.Emps on str.StrEmpCod equals (int?)emp.EmpCod
                                 where e.NflSerie == serie && e.NflNum == numero
                                 select (int?)emp.EmpCod)
             .ToListAsync();
 
-        return empregados.FirstOrDefault();
+        return empresas.FirstOrDefault();
     }
 
     public async Task<List<Nfl>> GetByProtocolo(string protocolo)

@@ -17,9 +17,9 @@ public class PaiSqlServerOracleRepository : RepositorySqlServerOracleNotas<Pai>,
 
     public async Task<Pai> GetByKey(string sigla)
     {
-        var nfx = await _db.Pais
+        var pais = await _db.Pais
             .Where(p => p.PaiSigla == sigla)
             .ToListAsync();
-        return nfx.FirstOrDefault();
+        return pais.FirstOrDefault();
     }
 }
