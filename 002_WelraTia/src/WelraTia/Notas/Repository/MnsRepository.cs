@@ -34,9 +34,7 @@ namespace WelraTia.Notas.Repository
 
                 if (_tenantsService.IsOdbc())
                 {
-                    var retorno = await _repoOdbc.FindByNfl(serie, numero);
-
-                    return retorno;
+                    return await _repoOdbc.FindByNfl(serie, numero);
                 }
 
                 return await _repoSSO.FindByNfl(serie, numero);

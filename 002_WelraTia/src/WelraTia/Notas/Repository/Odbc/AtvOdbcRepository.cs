@@ -57,9 +57,7 @@ public class AtvOdbcRepository : ConnectionOdbcRepository, IAtvOdbcRepository
                          LEFT JOIN TABNBS ON ATV.ATV_TABNBS_ID = TABNBS.TABNBS_ID
                     WHERE ATV_COD = '{codigo?.Replace("'", "''")}'";
 
-        var tabCstRet = await QueryFirstOrDefaultAsync<TabCst>(sql1);
-
-        TabCst?     t1 = tabCstRet;
+        TabCst?     t1 = await QueryFirstOrDefaultAsync<TabCst>(sql1);
         TabNbs?     tn = TrataRetorno<TabNbs>();
 
         ret = new DtoAtividades

@@ -24,10 +24,7 @@ public class PsvSqlServerOracleRepository : IPsvSqlServerOracleRepository
     public async Task<Psv?> GetByCpf(string cpf)
     {
         var psvs = await _db.Psvs.Where(p => p.PsvCpf == cpf).ToListAsync();
-        IEnumerable<Psv>  lista;
-
-        lista = psvs;
-        return lista.FirstOrDefault();
+        return psvs.FirstOrDefault();
     }
     #endregion
 }
