@@ -7,6 +7,7 @@ using WelraTia.Notas.DatabaseContext.DTO;
 using WelraTia.Notas.DatabaseContext.Model;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Repository.Odbc.Interface;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Repository.Odbc
 {
@@ -350,7 +351,7 @@ namespace WelraTia.Notas.Repository.Odbc
 
             var empRenrorio = await QueryFirstOrDefaultAsync<EmpRenrorio>(sql);
 
-            return empRenrorio?.EmpRenrorioNtLayout == 1;
+            return empRenrorio?.EmpRenrorioNtLayout == EnumNota.LayoutUpload;
         }
 
         public async Task<DtoCancelamento> GetDadosCancelamento(string serie, int numero)

@@ -4,6 +4,7 @@ using WelraTia.Notas.DatabaseContext.Model;
 using WelraTia.Notas.DatabaseContext.SqlServerOracle;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Repository.SqlServerOracle.Interface;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Repository.SqlServerOracle;
 
@@ -95,7 +96,7 @@ public class NflSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfl>,
                                        where n.NflSerie == serie && n.NflNum == numero
                                        select empRenrorio.EmpRenrorioNtLayout)
             .ToListAsync();
-        return empUploads.FirstOrDefault() == 1;
+        return empUploads.FirstOrDefault() == EnumNota.LayoutUpload;
     }
 
     public async Task<DtoCancelamento> GetDadosCancelamento(string serie, int numero)
