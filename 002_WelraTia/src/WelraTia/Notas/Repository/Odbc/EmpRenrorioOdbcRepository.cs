@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Repository.Odbc.Interface;
 using WelraTia.Notas.DatabaseContext.DTO;
+using WelraTia.Notas.DatabaseContext.Model;
 using APIUtils.Database.Smart.Repository.Odbc;
 
 namespace WelraTia.Notas.Repository.Odbc;
@@ -19,7 +20,7 @@ public class EmpRenrorioOdbcRepository : ConnectionOdbcRepository, IEmpRenrorioO
                     FROM EMP_RENRORIO
                    WHERE EMP_RENRORIO_EMP_COD = {empCod}";
 
-        var tabela = await QueryFirstOrDefaultAsync<DatabaseContext.Model.EmpRenrorio>(sql);
+        var tabela = await QueryFirstOrDefaultAsync<EmpRenrorio>(sql);
 
         //Se não encontrar, vai o que o cliente mandar
         if (tabela == null)
@@ -34,7 +35,7 @@ public class EmpRenrorioOdbcRepository : ConnectionOdbcRepository, IEmpRenrorioO
                     FROM EMP_RENRORIO
                    WHERE EMP_RENRORIO_EMP_COD = {empCod}";
 
-        var tabela = await QueryFirstOrDefaultAsync<DatabaseContext.Model.EmpRenrorio>(sql);
+        var tabela = await QueryFirstOrDefaultAsync<EmpRenrorio>(sql);
 
         //Se não encontrar, vai o que o cliente mandar
         if (tabela == null)

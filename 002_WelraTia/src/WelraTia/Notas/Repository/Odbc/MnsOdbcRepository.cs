@@ -21,20 +21,20 @@ public class MnsOdbcRepository : ConnectionOdbcRepository, IMnsOdbcRepository
           MNS.MNS_NFL_NUM AS MnsNflNum";
     }
 
-    public async Task<List<DatabaseContext.Model.Mns>> FindByNfl(string serie, int numero)
+    public async Task<List<Mns>> FindByNfl(string serie, int numero)
     {
         string sql = $@"SELECT {GetColunasSelect()}
                 FROM MNS
                 WHERE MNS.MNS_NFL_SERIE = '{serie?.Replace("'", "''")}'
                   AND MNS.MNS_NFL_NUM = {numero}";
-        var mns = (await QueryAsync<DatabaseContext.Model.Mns>(sql));
+        var mns = (await QueryAsync<Mns>(sql));
 
         return mns.ToList();
     }
 
-    public void Add(DatabaseContext.Model.Mns tabela) => throw new NotSupportedException();
+    public void Add(Mns tabela) => throw new NotSupportedException();
 
-    public void Update(DatabaseContext.Model.Mns tabela)
+    public void Update(Mns tabela)
     {
         string sql = $@"UPDATE MNS
                     SET MNS_NFL_SERIE = {InsereStringSeNulo(tabela.MnsNflSerie)},
@@ -44,5 +44,5 @@ public class MnsOdbcRepository : ConnectionOdbcRepository, IMnsOdbcRepository
         ExecuteAsync(sql).Wait();
     }
 
-    public void Delete(DatabaseContext.Model.Mns tabela) => throw new NotSupportedException();
+    public void Delete(Mns tabela) => throw new NotSupportedException();
 }
