@@ -5,6 +5,7 @@ using WelraTia.Notas.Exceptions;
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Service.Interface.Servico;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Service.Servico
 {
@@ -107,7 +108,7 @@ namespace WelraTia.Notas.Service.Servico
 
             if (servico.Iss?.Retido ?? false)
             {
-                if (tomador.Destinatario.Indicador == IndicadorIdDestinatario.RetencaoPeloTomadorDoEstabelecimentoDestinatario)
+                if (tomador.Destinatario.Indicador == EnumNota.DestinatarioProprioTomador)
                     servico.ResponsavelRetencao = "1";
             }
 

@@ -1,5 +1,6 @@
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Service.Tomador.Interface;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Service.Tomador;
 
@@ -9,7 +10,7 @@ public class DestinatarioService : IDestinatarioService
     {
         return new Destinatario()
         {
-            Indicador = 0
+            Indicador = EnumNota.DestinatarioProprioTomador
         };
     }
 }
