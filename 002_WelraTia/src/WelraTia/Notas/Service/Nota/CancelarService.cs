@@ -11,6 +11,7 @@ using WelraTia.Notas.Model;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Rest;
 using WelraTia.Notas.Service.Interface.Nota;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Service.Nota
 {
@@ -141,7 +142,7 @@ namespace WelraTia.Notas.Service.Nota
 
         private async Task AtualizaNotaParaCancelado(DatabaseContext.Model.Nfl nfl)
         {
-            nfl.NflRpsStatus = "5"; 
+            nfl.NflRpsStatus = EnumNota.StatusRpsCancelado; 
             nfl.NflStatus = "C";           
             nfl.NflDthrCanc = DateTime.Now;
             string regenerarRps = await this.empCfgRepository.GetValor("RPSTS", nfl.NflEmpCod, "N"); 
@@ -175,7 +176,7 @@ namespace WelraTia.Notas.Service.Nota
 
         private void AtualizaNotaParaProcessadoComSucesso(DatabaseContext.Model.Nfl nfl)
         {
-            nfl.NflRpsStatus = "4";
+            nfl.NflRpsStatus = EnumNota.StatusRpsProcessadoComSucesso;
         }
 
         private async Task<JsonDocument> ConsultaCancelamento(string protocolo)
@@ -219,7 +220,7 @@ namespace WelraTia.Notas.Service.Nota
             JsonElement contentElement = TryGetJsonElementOrThrowException(retorno.Response.RootElement, "data");
             string protocol = GetValorJson(contentElement, "protocol");
             nfl.NflNtCancelamentoProtocolo = protocol;
-            nfl.NflRpsStatus = "6";
+            nfl.NflRpsStatus = EnumNota.StatusRpsAguardandoCancelamento;
 
             this.nflRepository.Update(nfl);
             await this.nflRepository.Commit();

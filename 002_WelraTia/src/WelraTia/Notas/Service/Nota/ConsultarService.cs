@@ -10,6 +10,7 @@ using WelraTia.Notas.Rest;
 using WelraTia.Common.Messaging.Interface;
 using WelraTia.Common.Service;
 using WelraTia.Notas.Service.Interface.Nota;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Service.Nota;
 
@@ -373,7 +374,7 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
     /// Atualiza a nota quando ela está PROCESSANDO
     /// </summary>
     /// <param name="nfl">Entidade da nota</param>
-    private static void AtualizaNotaProcessando(Nfl nfl) => nfl.NflRpsStatus = "8";
+    private static void AtualizaNotaProcessando(Nfl nfl) => nfl.NflRpsStatus = EnumNota.StatusRpsEmProcessamento;
 
     /// <summary>
     /// Atualiza a nota quando ela foi DENEGADA
@@ -381,7 +382,7 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
     /// <param name="nfl">Entidade da nota</param>
     private async Task AtualizaNotaDenegado(Nfl nfl)
     {
-        nfl.NflRpsStatus = "3";
+        nfl.NflRpsStatus = EnumNota.StatusRpsProcessadoComErro;
         await _nfxService.DeletarNfx(nfl.NflSerie, nfl.NflNum);
     }
 
@@ -392,7 +393,7 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
     /// <param name="nfl">Entidade da nota</param>
     private static void AtualizaNotaCancelado(ConsultaRetorno retorno, Nfl nfl)
     {
-        nfl.NflRpsStatus = "6";
+        nfl.NflRpsStatus = EnumNota.StatusRpsAguardandoCancelamento;
         nfl.NflNtCancelamentoProtocolo = retorno.ProtocoloCancelamento;
     }
 
@@ -414,7 +415,7 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
 
         if (notaAutorizada || empresaViaUpload)
         {
-            nfl.NflRpsStatus = "4";
+            nfl.NflRpsStatus = EnumNota.StatusRpsProcessadoComSucesso;
 
             if (notaAutorizada)
             {
@@ -428,7 +429,7 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
         }
         else
         {
-            nfl.NflRpsStatus = "2";
+            nfl.NflRpsStatus = EnumNota.StatusRpsNaoProcessado;
         }
 
         var usaRpsTS = await _empCfgRepository.GetValor("RPSTS", nfl.NflEmpCod, "N");
@@ -448,7 +449,7 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
     private static void AtualizaNotaRejeitado(ConsultaRetorno retorno, Nfl nfl)
     {
         nfl.NflRpsMensagem = retorno.MensagemRetorno;
-        nfl.NflRpsStatus = "3";
+        nfl.NflRpsStatus = EnumNota.StatusRpsProcessadoComErro;
     }
 
     /// <summary>
@@ -459,7 +460,7 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
     private static void AtualizaNotaInterrompido(ConsultaRetorno retorno, Nfl nfl)
     {
         nfl.NflRpsMensagem = retorno.MensagemRetorno;
-        nfl.NflRpsStatus = "3";
+        nfl.NflRpsStatus = EnumNota.StatusRpsProcessadoComErro;
     }
 
 }

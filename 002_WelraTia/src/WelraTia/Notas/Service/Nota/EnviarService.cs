@@ -13,6 +13,7 @@ using WelraTia.Notas.Exceptions;
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Rest;
 using WelraTia.Notas.Service.Interface.Nota;
+using WelraTia.Notas.Util;
 
 
 namespace WelraTia.Notas.Service.Nota;
@@ -95,7 +96,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
         finally
         {
             if (_FazUpdate)
-                await AtualizarStatusNotaBackground(_models.ToArray(), "3");
+                await AtualizarStatusNotaBackground(_models.ToArray(), EnumNota.StatusRpsProcessadoComErro);
         }
 
         return retornos;
@@ -120,11 +121,11 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
         var fazUpdate = false;
         switch (status)
         {
-            case "1":
-            case "3":
-                fazUpdate = model.NflRpsStatus == "9";
+            case EnumNota.StatusRpsNaoEnviado:
+            case EnumNota.StatusRpsProcessadoComErro:
+                fazUpdate = model.NflRpsStatus == EnumNota.StatusRpsEmFila;
                 break;
-            case "9":
+            case EnumNota.StatusRpsEmFila:
                 fazUpdate = true;
                 break;
         }
@@ -198,7 +199,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
                         model.NflNtId = idPlugNotas;
                         model.NflNtDatahoraEnvio = DateTime.Now;
                         model.NflRpsMensagem = "";
-                        model.NflRpsStatus = "8";
+                        model.NflRpsStatus = EnumNota.StatusRpsEmProcessamento;
                         _nflRepo.Update(model);
                         _models.RemoveAll(n => n.Serie == model.NflSerie && n.Numero == model.NflNum);
 
@@ -216,7 +217,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
                             model.NflNtId = idPlugNotas;
                             model.NflNtDatahoraEnvio = DateTime.Now;
                             model.NflRpsMensagem = "";
-                            model.NflRpsStatus = "8";
+                            model.NflRpsStatus = EnumNota.StatusRpsEmProcessamento;
                             _nflRepo.Update(model);
                             _models.RemoveAll(n => n.Serie == model.NflSerie && n.Numero == model.NflNum);
 
@@ -232,7 +233,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
                     foreach (var nota in retorno.Notas)
                     {
                         var model = await _nflRepo.GetByKey(nota.Serie, nota.Numero);
-                        model.NflRpsStatus = "3";
+                        model.NflRpsStatus = EnumNota.StatusRpsProcessadoComErro;
                         model.NflRpsMensagem = erro;
                         _nflRepo.Update(model);
                         _models.RemoveAll(n => n.Serie == model.NflSerie && n.Numero == model.NflNum);
@@ -245,7 +246,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
                 foreach (var nota in retorno.Notas.Where(n => _models.Any(m => m.Serie == n.Serie && m.Numero == n.Numero)))
                 {
                     var model = await _nflRepo.GetByKey(nota.Serie, nota.Numero);
-                    model.NflRpsStatus = "3";
+                    model.NflRpsStatus = EnumNota.StatusRpsProcessadoComErro;
                     model.NflRpsMensagem = "Erro durante tratamento na API " + e.Message;
                     _nflRepo.Update(model);
                     _models.RemoveAll(n => n.Serie == model.NflSerie && n.Numero == model.NflNum);
