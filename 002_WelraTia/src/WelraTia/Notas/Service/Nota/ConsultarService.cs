@@ -424,7 +424,7 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
 
             if (empresaViaUpload)
             {
-                nfl.NflNtStatusUpload ??= 1;
+                nfl.NflNtStatusUpload ??= EnumNota.StatusUploadAguardandoDownload;
             }
         }
         else

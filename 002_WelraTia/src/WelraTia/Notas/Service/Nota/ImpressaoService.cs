@@ -15,6 +15,7 @@ using WelraTia.Notas.Exceptions;
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Rest;
 using WelraTia.Notas.Service.Interface.Nota;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Service.Nota
 {
@@ -82,9 +83,9 @@ namespace WelraTia.Notas.Service.Nota
             var notas = await _nflRepo.GetByProtocolo(protocolo);
             foreach (var nota in notas)
             {
-                if (nota.NflNtStatusUpload == 1)
+                if (nota.NflNtStatusUpload == EnumNota.StatusUploadAguardandoDownload)
                 {
-                    nota.NflNtStatusUpload = 2;
+                    nota.NflNtStatusUpload = EnumNota.StatusUploadNotaBaixada;
                     _nflRepo.Update(nota);
                 }
             }

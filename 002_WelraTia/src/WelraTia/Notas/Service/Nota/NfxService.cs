@@ -8,6 +8,7 @@ using WelraTia.Notas.DatabaseContext.Model;
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Service.Interface.Nota;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Service.Nota
 {
@@ -220,7 +221,7 @@ namespace WelraTia.Notas.Service.Nota
         {
             Nfl nfl = await _nflRepo.GetByKey(serie, numero);
 
-            nfl.NflNtStatusUpload = 3;
+            nfl.NflNtStatusUpload = EnumNota.StatusUploadNotaConfirmadaSmart;
             _nflRepo.Update(nfl);
         }
 
