@@ -3,6 +3,7 @@ using WelraTia.Notas.DatabaseContext.DTO;
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Service.Interface.Servico;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Service.Servico;
 using Servico = WelraTia.Notas.Model.Servico;
@@ -29,7 +30,7 @@ public class ImpostosService : IImpostosService
 
         var retencao = new Retencao();
 
-        if (dtoNotas.EmpRenrorio!.EmpRenrorioNtVersao!.Equals("RTC007"))
+        if (dtoNotas.EmpRenrorio!.EmpRenrorioNtVersao!.Equals(EnumNota.VersaoEsquemaRtc007))
         {
             retencao.Pis = GetPisCofinsRtc007(dtoNotas, dtoAliquotas, "PIS");
             retencao.Cofins = GetPisCofinsRtc007(dtoNotas, dtoAliquotas, "COFINS");
@@ -49,7 +50,7 @@ public class ImpostosService : IImpostosService
             return null;
         }
 
-        if (!dtoNotas.EmpRenrorio.EmpRenrorioNtVersao!.Equals("RTC007") && dtoNotas.EmpRenrorio.EmpRenrorioRetNt007 == "S")
+        if (!dtoNotas.EmpRenrorio.EmpRenrorioNtVersao!.Equals(EnumNota.VersaoEsquemaRtc007) && dtoNotas.EmpRenrorio.EmpRenrorioRetNt007 == "S")
         { 
             SetRetencaoPisCofinsCsllNt007(retencao, dtoNotas);
         }
@@ -132,35 +133,35 @@ public class ImpostosService : IImpostosService
 
         if (pisRetido && cofinsRetido && csllRetido)
         {
-            retencao.TipoRetencaoPisCofinsCSLL = "3";
+            retencao.TipoRetencaoPisCofinsCSLL = EnumNota.TipoRetencaoPisCofinsCsllRetidos;
         }
         else if (!pisRetido && !cofinsRetido && !csllRetido)
         {
-            retencao.TipoRetencaoPisCofinsCSLL = "0";
+            retencao.TipoRetencaoPisCofinsCSLL = EnumNota.TipoRetencaoPisCofinsCsllNaoRetidos;
         }
         else if (pisRetido && !cofinsRetido && !csllRetido)
         {
-            retencao.TipoRetencaoPisCofinsCSLL = "5";
+            retencao.TipoRetencaoPisCofinsCSLL = EnumNota.TipoRetencaoPisRetidoCofinsCsllNaoRetidos;
         }
         else if (!pisRetido && cofinsRetido && !csllRetido)
         {
-            retencao.TipoRetencaoPisCofinsCSLL = "6";
+            retencao.TipoRetencaoPisCofinsCSLL = EnumNota.TipoRetencaoCofinsRetidoPisCsllNaoRetidos;
         }
         else if (!pisRetido && !cofinsRetido && csllRetido)
         {
-            retencao.TipoRetencaoPisCofinsCSLL = "8";
+            retencao.TipoRetencaoPisCofinsCSLL = EnumNota.TipoRetencaoPisCofinsNaoRetidoCsllRetidos;
         }
         else if (pisRetido && cofinsRetido && !csllRetido)
         {
-            retencao.TipoRetencaoPisCofinsCSLL = "4";
+            retencao.TipoRetencaoPisCofinsCSLL = EnumNota.TipoRetencaoPisCofinsRetidoCsllNaoRetidos;
         }
         else if (pisRetido && !cofinsRetido && csllRetido)
         {
-            retencao.TipoRetencaoPisCofinsCSLL = "9";
+            retencao.TipoRetencaoPisCofinsCSLL = EnumNota.TipoRetencaoCofinsNaoRetidoPisCsllRetidos;
         }
         else if (!pisRetido && cofinsRetido && csllRetido)
         {
-            retencao.TipoRetencaoPisCofinsCSLL = "7";
+            retencao.TipoRetencaoPisCofinsCSLL = EnumNota.TipoRetencaoPisNaoRetidoCofinsCsllRetidos;
         }
     }
 
@@ -338,7 +339,7 @@ public class ImpostosService : IImpostosService
             Valor = dtoNotas.Nfl.NflIss ?? 0
         };
 
-        iss.TipoRetencao = iss.Retido ? 2 : 1;
+        iss.TipoRetencao = iss.Retido ? EnumNota.IssTipoRetencaoRetidoTomador : EnumNota.IssTipoRetencaoNaoRetido;
 
         bool isEmpresaPadraoNacional = await _empRenrorioRepo.IsEmpresaPadraoNacional(dtoNotas!.EmpRenrorio!.EmpRenrorioEmpCod);
         if (isEmpresaPadraoNacional)
