@@ -4,6 +4,7 @@ using WelraTia.Notas.Exceptions;
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Service.Interface.Servico;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Service.Servico
 {
@@ -136,7 +137,7 @@ namespace WelraTia.Notas.Service.Servico
                 servico.Ibscbs.Valores.BaseCalculo = servico.Valor.BaseCalculo;
                 if (dtoNotas.EmpRenrorio.EmpRenrorioNtIbsRedIss == "S")
                 {
-                    var valorReduzido = servico.Ibscbs.Valores.BaseCalculo * ((servico.Iss?.Aliquota ?? 0) / 100);
+                    var valorReduzido = servico.Ibscbs.Valores.BaseCalculo * ((servico.Iss?.Aliquota ?? 0) / cem);
                     servico.Ibscbs.Valores.BaseCalculo -= valorReduzido;
                 }
                 servico.Ibscbs.Valores.AliquotaIbsMunicipal = dtoNotas.EmpRenrorio.EmpRenrorioIbsMun;
@@ -162,7 +163,7 @@ namespace WelraTia.Notas.Service.Servico
             }
             var codigoIbge = dtoNotas.Cde.CdeIbge?.ToString();
             var isEmpresaPadraoNacional = await this.empRenrorioRepo.IsEmpresaPadraoNacional(dtoNotas.Emp.EmpCod);
-            if (!isEmpresaPadraoNacional && codigoIbge!.Equals("2408102"))
+            if (!isEmpresaPadraoNacional && codigoIbge!.Equals(EnumNota.IbgeNatal))
             {
                 servico.Ibscbs.Valores.AliquotaIbsMunicipal = 5;
                 servico.Ibscbs.Valores.AliquotaIbsEstadual = 5;

@@ -7,6 +7,7 @@ using WelraTia.Notas.DatabaseContext.DTO;
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Service.Interface.Servico;
+using WelraTia.Notas.Util;
 using WelraTia.Common.DatabaseContext.Repository.Interface;
 
 namespace WelraTia.Notas.Service.Servico
@@ -53,12 +54,12 @@ namespace WelraTia.Notas.Service.Servico
 
 			switch (dto.EmpRenrorio.EmpRenrorioTotaisAprox)
 			{
-				case 1:
+				case EnumNota.TotaisAproximadosPorValor:
 					percentualNacional = null;
 					percentualEstadual = null;
 					percentualMunicipal = null;
 					break;
-				case 2:
+				case EnumNota.TotaisAproximadosPorPercentual:
 					valorNacional = null;
 					valorEstadual = null;
 					valorMunicipal = null;
@@ -82,7 +83,7 @@ namespace WelraTia.Notas.Service.Servico
 
 		private static bool IsTotaisAproximadosValid(DtoNotas dto)
 		{
-			return dto.EmpRenrorio.EmpRenrorioTotaisAprox != null && dto.EmpRenrorio.EmpRenrorioTotaisAprox != 0;
+			return dto.EmpRenrorio.EmpRenrorioTotaisAprox != null && dto.EmpRenrorio.EmpRenrorioTotaisAprox != EnumNota.TotaisAproximadosNaoInformar;
 		}
 
 		private async Task AtualizaTributacaoTotal(DtoNotas dto, Servico servico)
