@@ -66,8 +66,8 @@ namespace WelraTia.Notas.Service.Tomador
                 if ((dto != null && indPacResp == "N" && nfl.NflIndPacResp?.Trim() == "N") || (((nfl.NflTipo?.Trim() == "A" || nfl.NflTipo?.Trim() == "L" || nfl.NflTipo?.Trim() == "P") &&
                     !string.IsNullOrEmpty(nfl.NflTomadorNome)) && nfl.NflIndPacResp?.Trim() == "N" && indPacResp == "S"))
                 {
-                    Model.Tomador tomadorByPaciente = await _tomadorByNotaService.GetTomador(serie, numero);
-                    return tomadorByPaciente;
+                    Model.Tomador tomadorByNota = await _tomadorByNotaService.GetTomador(serie, numero);
+                    return tomadorByNota;
                 }
                 Model.Tomador tomador = await _tomadorByPacienteService.GetTomador(serie, numero);
                 return tomador;
