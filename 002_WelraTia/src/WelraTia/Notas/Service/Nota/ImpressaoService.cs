@@ -257,8 +257,8 @@ namespace WelraTia.Notas.Service.Nota
         private static async Task<JsonDocument> ConverteRetornoEmJson(HttpContent content)
         {
             var arquivoBytes = await content.ReadAsByteArrayAsync();
-            var arquioBase64 = Convert.ToBase64String(arquivoBytes);
-            var arquivoBase64Str = new { Arquivo = arquioBase64 };
+            var arquivoBase64 = Convert.ToBase64String(arquivoBytes);
+            var arquivoBase64Str = new { Arquivo = arquivoBase64 };
             var arquivoBase64serializado = JsonSerializer.Serialize(arquivoBase64Str);
             var doc = JsonDocument.Parse(arquivoBase64serializado);
             return doc;
