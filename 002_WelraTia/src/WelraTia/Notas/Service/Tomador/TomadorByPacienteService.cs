@@ -92,9 +92,8 @@ namespace WelraTia.Notas.Service.Tomador
 
             if (dtoPaciente.Pdc.PdcRespFinIndTipo == "J")
             {
-                var tomadorJuridica = tomador;
                 var nomeFantasia = await _empRepo.GetNomeFantasiaByCnpjAndCidade(dtoPaciente.Pdc?.PdcRespFinCpf?.Trim(), dtoPaciente.Cde?.CdeCod);
-                tomadorJuridica.NomeFantasia = nomeFantasia?.Trim();
+                tomador.NomeFantasia = nomeFantasia?.Trim();
             }
             else
             {
