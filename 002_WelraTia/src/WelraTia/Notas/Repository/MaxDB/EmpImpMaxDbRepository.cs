@@ -42,9 +42,9 @@ namespace WelraTia.Notas.Repository.MaxDB
                       AND EMP_I_STR_COD_UNID = '{codigoSetor?.Replace("'", "''")}'"
       ;
 
-      EmpImp empIImp = await base.QueryFirstOrDefaultAsync<EmpImp>(query);
+      EmpImp empImp = await base.QueryFirstOrDefaultAsync<EmpImp>(query);
 
-      return empIImp?.EmpIAliquota;
+      return empImp?.EmpIAliquota;
     }
 
     public async Task<decimal?> GetAliquotaConsiderandoSetorDefault (int codigoEmpresa, string imposto, string codigoSetor)
@@ -58,9 +58,9 @@ namespace WelraTia.Notas.Repository.MaxDB
                     ORDER BY CASE WHEN EMP_I_STR_COD_UNID = '999' THEN 1 ELSE 0 END"
       ;
 
-      EmpImp empIImp = await base.QueryFirstOrDefaultAsync<EmpImp>(query);
+      EmpImp empImp = await base.QueryFirstOrDefaultAsync<EmpImp>(query);
 
-      return empIImp?.EmpIAliquota;
+      return empImp?.EmpIAliquota;
     }
     #endregion
   }
