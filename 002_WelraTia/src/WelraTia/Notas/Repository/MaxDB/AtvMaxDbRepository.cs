@@ -50,9 +50,9 @@ namespace WelraTia.Notas.Repository.MaxDB
                     FROM ATV
                     WHERE ATV_COD = " + FormataCodigo(codigo);
 
-      Atv Atv = await base.QueryFirstOrDefaultAsync<Atv>(query);
+      Atv atv = await base.QueryFirstOrDefaultAsync<Atv>(query);
 
-      return Atv;
+      return atv;
     }
 
     public async Task<DTOAtividades> GetCodigosReforma(string codigo, int codigoCidade)
