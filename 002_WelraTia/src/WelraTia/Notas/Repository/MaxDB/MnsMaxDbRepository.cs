@@ -36,7 +36,7 @@ namespace WelraTia.Notas.Repository.MaxDB
           MNS.MNS_NFL_NUM AS MnsNflNum";
         }
 
-        public async Task<List<DatabaseContext.Model.Mns>> FindByNfl(string serie, int numero)
+        public async Task<List<Mns>> FindByNfl(string serie, int numero)
         {
             var sql =
                 $@"SELECT {GetColunasSelect()}
@@ -44,17 +44,17 @@ namespace WelraTia.Notas.Repository.MaxDB
                 WHERE MNS.MNS_NFL_SERIE = '{serie?.Replace("'", "''")}'
                   AND MNS.MNS_NFL_NUM = {numero}";
 
-            var mns = await QueryAsync<DatabaseContext.Model.Mns>(sql);
+            var mns = await QueryAsync<Mns>(sql);
 
             return mns.ToList();
         }
 
-        public void Add(DatabaseContext.Model.Mns tabela)
+        public void Add(Mns tabela)
         {
             throw new NotSupportedException();
         }
 
-        public void Update(DatabaseContext.Model.Mns tabela)
+        public void Update(Mns tabela)
         {
 
             var sql =
@@ -67,7 +67,7 @@ namespace WelraTia.Notas.Repository.MaxDB
             ExecuteAsync(sql).Wait();
         }
 
-        public void Delete(DatabaseContext.Model.Mns tabela)
+        public void Delete(Mns tabela)
         {
             throw new NotSupportedException();
         }

@@ -61,7 +61,7 @@ namespace WelraTia.Notas.Repository.MaxDB
                     WHERE ((NFS.NFS_NFL_SERIE = '{serieSql}' AND NFS.NFS_NFL_NUM = {numero})
                         OR (NFS.NFS_NFL_SERIE_MEDICO = '{serieSql}' AND NFS.NFS_NFL_NUM_MEDICO = {numero}))";
 
-            var mte = await QueryFirstOrDefaultAsync<DatabaseContext.Model.Mte>(sql);
+            var mte = await QueryFirstOrDefaultAsync<Mte>(sql);
 
             var cde = TrataRetorno<Cde>();
             var pai = TrataRetorno<Pai>();
@@ -91,7 +91,7 @@ namespace WelraTia.Notas.Repository.MaxDB
                     WHERE NFS.NFS_NFL_SERIE = '{serie?.Replace("'", "''")}'
                       AND NFS.NFS_NFL_NUM = {numero}";
 
-            var mte = await QueryFirstOrDefaultAsync<DatabaseContext.Model.Mte>(sql);
+            var mte = await QueryFirstOrDefaultAsync<Mte>(sql);
 
             var cde = TrataRetorno<Cde>();
             var pai = TrataRetorno<Pai>();
