@@ -14,6 +14,7 @@ using APIUtils.Database.Smart.Repository.Interface;
 using APIUtils.Settings;
 using Microsoft.AspNetCore.Http;
 using WelraTia.Common.Exceptions;
+using WelraTia.Common.Settings;
 using WelraTia.Common.DatabaseContext.Repository.Interface;
 using WelraTia.Notas.DatabaseContext.Model;
 
@@ -151,7 +152,7 @@ namespace WelraTia.Common.Rest {
 
         protected string GetAmbiente()
         {
-            if( this.Headers.TryGetValue( "galronix-ambiente", out var ambiente ) == false
+            if( this.Headers.TryGetValue( HeaderParamConstants.GalronixAmbiente, out var ambiente ) == false
                 || string.IsNullOrWhiteSpace( ambiente ) )
             {
                 throw new RestClientException( Resource.EnvironmentNotSpecified );
@@ -166,14 +167,14 @@ namespace WelraTia.Common.Rest {
 
             switch( ambiente )
             {
-                case "H":
+                case GalronixEnvironment.Homolog:
                     return this.EnvironmentBaseUrls.Homolog;
 
-                case "P":
+                case GalronixEnvironment.Prod:
                     return this.EnvironmentBaseUrls.Prod;
 
                 default:
-                    throw new RestClientException( string.Format( Resource.InvalidEnvironment, ambiente.ToString() ) );
+                    throw new RestClientException( string.Format( Resource.InvalidEnvironment, ambiente ) );
             }
         }
 

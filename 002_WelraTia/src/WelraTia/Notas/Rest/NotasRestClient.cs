@@ -3,6 +3,7 @@ using Microsoft.Extensions.Primitives;
 using System;
 using System.Net.Http;
 using WelraTia.Common.Rest;
+using WelraTia.Common.Settings;
 using APIUtils.CryptoUtils;
 using APIUtils.Settings;
 
@@ -26,7 +27,7 @@ namespace WelraTia.Notas.Rest
         {
             var ambiente = GetAmbiente();
 
-            if (ambiente == "P")
+            if (ambiente == GalronixEnvironment.Prod)
             {
                 var credget = AppSettings.GetString(SectionNota, "Token");
                 request.Headers.Add("X-API-KEY", Crypto.Decrypt(credget));
