@@ -201,17 +201,17 @@ public partial class RequestLoggerMiddleware : RequestLoggerMiddlewareBase
 
         if (EndpointBoletosRegex().IsMatch(endpoint.Value))
         {
-            return "BOLETOS";
+            return LogEntryTypes.Boletos;
         }
 
         if (EndpointPagamentosRegex().IsMatch(endpoint.Value))
         {
-            return "PAGAMENTOS";
+            return LogEntryTypes.Pagamentos;
         }
 
         if (EndpointNotaNacionalRegex().IsMatch(endpoint.Value))
         {
-            return "NOTAS";
+            return LogEntryTypes.Notas;
         }
 
         return null;

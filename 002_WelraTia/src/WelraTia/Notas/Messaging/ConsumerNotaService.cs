@@ -1,6 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using RabbitMQ.Client;
 using System.Text.Json;
+using WelraTia.Common.Logging;
 using WelraTia.Common.Messaging;
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Service.Interface.Nota;
@@ -98,7 +99,7 @@ public class ConsumerNotaService(
 
         await DatabaseIsReady(scope, headers);
 
-        var privinex = SetLogBeforeRequest("NOTAS", "POST", headers, json);
+        var privinex = SetLogBeforeRequest(LogEntryTypes.Notas, "POST", headers, json);
 
         var jsonRetorno = "";
 
@@ -136,7 +137,7 @@ public class ConsumerNotaService(
         
         await DatabaseIsReady(scope, headers);
 
-        var privinex = SetLogBeforeRequest("NOTAS", "GET", headers, json);
+        var privinex = SetLogBeforeRequest(LogEntryTypes.Notas, "GET", headers, json);
 
         var jsonRetorno = "";
 

@@ -2,6 +2,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Primitives;
 using System;
 using System.Net.Http;
+using WelraTia.Common.Logging;
 using WelraTia.Common.Rest;
 using WelraTia.Common.Settings;
 using APIUtils.CryptoUtils;
@@ -20,7 +21,7 @@ namespace WelraTia.Notas.Rest
                 AppSettings.Configuration[$"{SectionNota}:UrlProd"] ?? "https://api.plugnotas.com.br/"
             );
             ExpectedHeaders = Array.Empty<string>();
-            SetType("NOTAS");
+            SetType(LogEntryTypes.Notas);
         }
 
         public override void SetCustomHeader(HttpRequestMessage request)
