@@ -26,7 +26,7 @@ namespace WelraTia.Common.Messaging
                 throw new RabbitMqException("RabbitMQ não disponível. Serviço de consumo pausado.");
             }
             var instance = AppSettings.GetString("Api");
-            string exchangeName = "nota-exchange_" + instance;
+            string exchangeName = RabbitMqConfig.ExchangeName + "_" + instance;
             routingKey = routingKey  + "_" + instance;
 
             using var channel = await _connection.CreateChannelAsync();

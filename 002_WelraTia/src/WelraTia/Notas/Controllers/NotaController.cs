@@ -12,6 +12,7 @@ using WelraTia.Notas.Exceptions;
 using APIUtils.Rest;
 using WelraTia.Common.Exceptions;
 using WelraTia.Common.Messaging.Interface;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Controllers
 {
@@ -52,7 +53,7 @@ namespace WelraTia.Notas.Controllers
 
                 try
                 {
-                    await producerRabbitMqService.Publicar(models, "nota-enviar", headersDict); 
+                    await producerRabbitMqService.Publicar(models, NotaRabbitMqConfig.RoutingKeyEnviar, headersDict); 
                 }
                 catch
                 {

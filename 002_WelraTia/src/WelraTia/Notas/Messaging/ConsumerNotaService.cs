@@ -5,6 +5,7 @@ using WelraTia.Common.Logging;
 using WelraTia.Common.Messaging;
 using WelraTia.Notas.Model;
 using WelraTia.Notas.Service.Interface.Nota;
+using WelraTia.Notas.Util;
 
 namespace WelraTia.Notas.Messaging;
 
@@ -26,11 +27,11 @@ public class ConsumerNotaService(
         string api = APIUtils.Settings.AppSettings.GetString("Api");
 
         // Parte 1 — Envio
-        string exchangeName = "nota-exchange_" + api;
-        _queueEnvio = $"notas-services/nota-enviar_" + api;
-        _queueConsulta = $"notas-services/nota-consultar_" + api;
-        _routingkeyEnvio = "nota-enviar_" + api;
-        _routingkeyConsulta = "nota-consultar_" + api;
+        string exchangeName = RabbitMqConfig.ExchangeName + "_" + api;
+        _queueEnvio = NotaRabbitMqConfig.QueueEnviar + "_" + api;
+        _queueConsulta = NotaRabbitMqConfig.QueueConsultar + "_" + api;
+        _routingkeyEnvio = NotaRabbitMqConfig.RoutingKeyEnviar + "_" + api;
+        _routingkeyConsulta = NotaRabbitMqConfig.RoutingKeyConsultar + "_" + api;
 
         _channelEnvio = await connection.CreateChannelAsync(cancellationToken: cancellationToken);
         await _channelEnvio.ExchangeDeclareAsync(
