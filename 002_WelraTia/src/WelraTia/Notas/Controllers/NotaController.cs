@@ -47,7 +47,7 @@ namespace WelraTia.Notas.Controllers
         {
             try
             {
-                await _enviarService.AtualizarStatusNotaBackground(models, "9");
+                await _enviarService.AtualizarStatusNotaBackground(models, EnumNota.StatusRpsEmFila);
                 var headersDict = Request.Headers
                 .ToDictionary(h => h.Key, h => h.Value);
 
@@ -57,7 +57,7 @@ namespace WelraTia.Notas.Controllers
                 }
                 catch
                 {
-                    await _enviarService.AtualizarStatusNotaBackground(models, "1");
+                    await _enviarService.AtualizarStatusNotaBackground(models, EnumNota.StatusRpsNaoEnviado);
                     throw;
                 }
 
@@ -249,7 +249,7 @@ namespace WelraTia.Notas.Controllers
         {
             try
             {
-                await _enviarService.AtualizarStatusNotaBackground(models, "9");
+                await _enviarService.AtualizarStatusNotaBackground(models, EnumNota.StatusRpsEmFila);
                 var result = await _enviarService.EmitirNotas(models);
                 return Success(result);
 
