@@ -101,14 +101,14 @@ namespace WelraTia.Common.Rest {
                 || n.Contains("secret") || n.Contains("senha") || n.Contains("password");
         }
 
-        private async Task FinalizarLog(HttpResponseMessage request)
+        private async Task FinalizarLog(HttpResponseMessage response)
         {
             string desativaLog = await _iniService.FindBySectionAndKey("CADGF", "LOGASOERRO", "N");
             if (desativaLog == "N")
             {
                 privinex.PrivinexResponseTime = DateTime.Now;
-                privinex.PrivinexStatusCode = (int)request.StatusCode;
-                privinex.PrivinexResponseBody = request.Content == null ? null : await request.Content.ReadAsStringAsync();
+                privinex.PrivinexStatusCode = (int)response.StatusCode;
+                privinex.PrivinexResponseBody = response.Content == null ? null : await response.Content.ReadAsStringAsync();
 
                 var privinexId = await _cntRepo.GenerateNext("PRIVINEX", 0);
                 privinex.PrivinexId = privinexId;

@@ -62,9 +62,9 @@ namespace WelraTia.Common.Service {
                 throw new JsonResponseException(property);
             }
 
-            bool wasFopundProperty = parentJsonElement.TryGetProperty(property, out JsonElement jsonElement);
+            bool wasFoundProperty = parentJsonElement.TryGetProperty(property, out JsonElement jsonElement);
 
-            if( wasFopundProperty == false )
+            if( wasFoundProperty == false )
             {
                 throw new JsonResponseException(property);
             }
