@@ -26,7 +26,7 @@ namespace WelraTia
         AuthEndpointSegments = new List<string> { "/api/" }
       };
 
-      await new WelraTia.Setup.ApplicationSetup(args, apiName, apiVersion, apiDescription, setupOptions)
+      await new ApplicationSetup(args, apiName, apiVersion, apiDescription, setupOptions)
           .ConfigureAndBuildApplication()
           .RunAsync();
     }

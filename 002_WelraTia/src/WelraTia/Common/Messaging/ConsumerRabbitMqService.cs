@@ -158,7 +158,7 @@ namespace WelraTia.Common.Messaging
 
         private static async Task ConsumirFilaComTimer(BasicGetResult result, Func<Dictionary<string, Microsoft.Extensions.Primitives.StringValues>, string, Task> handler)
         {
-            var body = System.Text.Encoding.UTF8.GetString(result.Body.ToArray());
+            var body = Encoding.UTF8.GetString(result.Body.ToArray());
             var headersRabbitMq = result.BasicProperties?.Headers?.ToDictionary();
             
             await ConsumirFila(body, headersRabbitMq, handler);

@@ -90,7 +90,7 @@ namespace WelraTia.Common.Repository
                     cmd.Parameters.Add(new OracleParameter("serie", cntSerie));
                     var outParam = new OracleParameter("novoValor", OracleDbType.Int32)
                     {
-                        Direction = System.Data.ParameterDirection.Output
+                        Direction = ParameterDirection.Output
                     };
                     cmd.Parameters.Add(outParam);
 
