@@ -26,7 +26,7 @@ public class ConsumerNotaService(
     {
         string api = APIUtils.Settings.AppSettings.GetString("Api");
 
-        // Parte 1 — Envio
+        // Envio
         string exchangeName = RabbitMqConfig.ExchangeName + "_" + api;
         _queueEnvio = NotaRabbitMqConfig.QueueEnviar + "_" + api;
         _queueConsulta = NotaRabbitMqConfig.QueueConsultar + "_" + api;
@@ -52,7 +52,7 @@ public class ConsumerNotaService(
         await _channelEnvio.QueueBindAsync(_queueEnvio, exchangeName, _routingkeyEnvio,
             cancellationToken: cancellationToken);
 
-        // Parte 2 — Consulta
+        // Consulta
         _channelConsulta = await connection.CreateChannelAsync(cancellationToken: cancellationToken);
         await _channelConsulta.ExchangeDeclareAsync(
             exchange: exchangeName,
