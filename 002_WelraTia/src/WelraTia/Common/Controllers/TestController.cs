@@ -49,9 +49,7 @@ namespace WelraTia.Common.Controllers
         [HttpGet]
         public string Versao()
         {
-            var versao = _conexaoService.GetVersao();
-
-            return versao;
+            return _conexaoService.GetVersao();
         }
     }
 }

@@ -112,8 +112,7 @@ namespace WelraTia.Common.Repository
                         cmd.Parameters.Add(outParam);
 
                         await cmd.ExecuteNonQueryAsync();
-                        Oracle.ManagedDataAccess.Types.OracleDecimal i = ((Oracle.ManagedDataAccess.Types.OracleDecimal)outParam.Value);
-                        return i.ToInt32();
+                        return ((Oracle.ManagedDataAccess.Types.OracleDecimal)outParam.Value).ToInt32();
                     }
                 }
             }

@@ -110,8 +110,7 @@ namespace WelraTia.Common.Rest {
                 privinex.PrivinexStatusCode = (int)response.StatusCode;
                 privinex.PrivinexResponseBody = response.Content == null ? null : await response.Content.ReadAsStringAsync();
 
-                var privinexId = await _cntRepo.GenerateNext("PRIVINEX", 0);
-                privinex.PrivinexId = privinexId;
+                privinex.PrivinexId = await _cntRepo.GenerateNext("PRIVINEX", 0);
 
                 _privinexRepo.Add(privinex);
                 await _privinexRepo.Commit();
@@ -124,8 +123,7 @@ namespace WelraTia.Common.Rest {
             privinex.PrivinexStatusCode = 500;
             privinex.PrivinexResponseBody = ex.Message;
 
-            var privinexId = await _cntRepo.GenerateNext("PRIVINEX", 0);
-            privinex.PrivinexId = privinexId;
+            privinex.PrivinexId = await _cntRepo.GenerateNext("PRIVINEX", 0);
 
             _privinexRepo.Add(privinex);
             await _privinexRepo.Commit();
@@ -203,9 +201,7 @@ namespace WelraTia.Common.Rest {
 
                 await this.FinalizarLog(response);
 
-                var json = await this.ReadFromJsonAsyncOrExcept<T>(response);
-
-                return json;
+                return await this.ReadFromJsonAsyncOrExcept<T>(response);
             }
             catch (HttpRequestException ex)
             {
@@ -234,9 +230,7 @@ namespace WelraTia.Common.Rest {
 
                 await this.FinalizarLog(response);
 
-                var json = await this.ReadFromJsonAsyncOrExcept<T>( response );
-
-                return json;
+                return await this.ReadFromJsonAsyncOrExcept<T>( response );
             }
             catch( HttpRequestException ex )
             {
@@ -265,9 +259,7 @@ namespace WelraTia.Common.Rest {
 
                 await this.FinalizarLog(response);
 
-                var json = await this.ReadFromJsonAsyncOrExcept<T>(response);
-
-                return json;
+                return await this.ReadFromJsonAsyncOrExcept<T>(response);
             }
             catch (HttpRequestException ex)
             {
@@ -295,9 +287,7 @@ namespace WelraTia.Common.Rest {
 
                 await this.FinalizarLog(response);
 
-                var json = await this.ReadFromJsonAsyncOrExcept<T>(response);
-
-                return json;
+                return await this.ReadFromJsonAsyncOrExcept<T>(response);
             }
             catch (HttpRequestException ex)
             {
@@ -325,9 +315,7 @@ namespace WelraTia.Common.Rest {
 
                 await this.FinalizarLog(response);
 
-                var json = await this.ReadFromJsonAsyncOrExcept<T>(response);
-
-                return json;
+                return await this.ReadFromJsonAsyncOrExcept<T>(response);
             }
             catch (HttpRequestException ex)
             {
@@ -355,9 +343,7 @@ namespace WelraTia.Common.Rest {
 
                 await this.FinalizarLog(response);
 
-                var json = await this.ReadFromJsonAsyncOrExcept<T>(response);
-
-                return json;
+                return await this.ReadFromJsonAsyncOrExcept<T>(response);
             }
             catch (HttpRequestException ex)
             {
@@ -386,9 +372,7 @@ namespace WelraTia.Common.Rest {
 
                 await this.FinalizarLog(response);
 
-                var json = await this.ReadFromJsonAsyncOrExcept<T>(response);
-
-                return json;
+                return await this.ReadFromJsonAsyncOrExcept<T>(response);
             }
             catch (HttpRequestException ex)
             {
@@ -451,8 +435,7 @@ namespace WelraTia.Common.Rest {
         {
             try
             {
-                var jsonResponse = await response.Content.ReadFromJsonAsync<T>();
-                return jsonResponse;
+                return await response.Content.ReadFromJsonAsync<T>();
             }
             catch( Exception )
             {

@@ -77,9 +77,7 @@ namespace WelraTia.Common.Service {
             try
             {
                 var processRequisicao = TryGetJsonElementOrThrowException(jsonElement, property);
-                var resultado = processRequisicao.ToString() ?? "";
-
-                return resultado;
+                return processRequisicao.ToString() ?? "";
             }
             catch (Exception)
             {
@@ -90,9 +88,7 @@ namespace WelraTia.Common.Service {
         protected static bool GetValorJsonBool(JsonElement jsonElement, string property)
         {
             var processRequisicao = TryGetJsonElementOrThrowException(jsonElement, property);
-            var resultado = processRequisicao.GetBoolean();
-
-            return resultado;
+            return processRequisicao.GetBoolean();
         }
     }
 }
