@@ -115,10 +115,10 @@ public class ConsumerNotaService(
 
             privinex.PrivinexStatusCode = 200;
         }
-        catch (Exception db)
+        catch (Exception ex)
         {
             privinex.PrivinexStatusCode = 500;
-            jsonRetorno = db.Message;
+            jsonRetorno = ex.Message;
         }
 
         await SetLogAfterRequest(scope, privinex, jsonRetorno);
@@ -155,10 +155,10 @@ public class ConsumerNotaService(
             privinex.PrivinexStatusCode = 200;
         }
         catch
-        (Exception db)
+        (Exception ex)
         {
             privinex.PrivinexStatusCode = 500;
-            jsonRetorno = db.Message;
+            jsonRetorno = ex.Message;
         }
 
         await SetLogAfterRequest(scope, privinex, jsonRetorno);
