@@ -16,7 +16,7 @@ public class RepositoriosEfTests
             new Atv { AtvCod = "A1", AtvTabCstId = 1, AtvTabNbsId = 2 }, new Atv { AtvCod = "A2" },
             new Cti { CtiAtvCod = "A1", CtiCdeCod = 10, CtiCodTrib = "T", CtiCodigoContribuinte = "C10" },
             new Cti { CtiAtvCod = "A1", CtiCdeCod = 20, CtiCodTrib = "T", CtiCodigoContribuinte = "C20" });
-        var repo = new AtvSqlServerOralceRepository(db);
+        var repo = new AtvSqlServerOracleRepository(db);
 
         var dto = await repo.GetCodigosReforma("A1", 20);
 

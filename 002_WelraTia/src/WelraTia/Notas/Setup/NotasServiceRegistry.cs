@@ -55,7 +55,7 @@ namespace WelraTia.Notas.Setup
 
             services.AddScoped<IAtvRepository, AtvRepository>();
             services.AddScoped<IAtvOdbcRepository, AtvOdbcRepository>();
-            services.AddScoped<IAtvSqlServerOracleRepository, AtvSqlServerOralceRepository>();
+            services.AddScoped<IAtvSqlServerOracleRepository, AtvSqlServerOracleRepository>();
             services.AddScoped<IBaiRepository, BaiRepository>();
             services.AddScoped<IBaiOdbcRepository, BaiOdbcRepository>();
             services.AddScoped<IBaiSqlServerOracleRepository, BaiSqlServerOracleRepository>();

@@ -8,11 +8,11 @@ using WelraTia.Notas.Repository.SqlServerOracle.Interface;
 
 namespace WelraTia.Notas.Repository.SqlServerOracle
 {
-    public class AtvSqlServerOralceRepository : IAtvSqlServerOracleRepository
+    public class AtvSqlServerOracleRepository : IAtvSqlServerOracleRepository
     {
         private NotasDbContext db;
 
-        public AtvSqlServerOralceRepository(NotasDbContext db)
+        public AtvSqlServerOracleRepository(NotasDbContext db)
         {
             this.db = db;
         }
