@@ -21,7 +21,7 @@ namespace WelraTia.Notas.DatabaseContext
 
         public virtual DbSet<EmpImp> EmpImps { get; set; }
 
-        public virtual DbSet<EmpRenrorio> EmpTspeeds { get; set; }
+        public virtual DbSet<EmpRenrorio> EmpRenrorios { get; set; }
 
         public virtual DbSet<Mte> Mtes { get; set; }
 

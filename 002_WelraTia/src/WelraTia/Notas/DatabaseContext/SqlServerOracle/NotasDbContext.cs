@@ -15,7 +15,7 @@ namespace WelraTia.Notas.DatabaseContext.SqlServerOracle
         public virtual DbSet<Emp> Emps { get; set; } = null!;
         public virtual DbSet<EmpCfg> EmpCfgs { get; set; } = null!;
         public virtual DbSet<EmpImp> EmpImps { get; set; } = null!;
-        public virtual DbSet<EmpRenrorio> EmpTspeeds { get; set; } = null!;
+        public virtual DbSet<EmpRenrorio> EmpRenrorios { get; set; } = null!;
         public virtual DbSet<Mte> Mtes { get; set; } = null!;
         public virtual DbSet<Nfl> Nfls { get; set; } = null!;
         public virtual DbSet<Nfs> Nfss { get; set; } = null!;

@@ -16,7 +16,7 @@ public class EmpRenrorioSqlServerOracleRepository : IEmpRenrorioSqlServerOracleR
 
     public async Task<bool> IsEmpresaPadraoNacional(int empCod)
     {
-        var query = await _db.EmpTspeeds
+        var query = await _db.EmpRenrorios
             .Where(e => e.EmpRenrorioEmpCod == empCod)
             .ToListAsync();
             
@@ -29,7 +29,7 @@ public class EmpRenrorioSqlServerOracleRepository : IEmpRenrorioSqlServerOracleR
 
     public async Task<bool> ExecutaResolveAposCancelarFalhar(int empCod)
     {
-        var query = await _db.EmpTspeeds
+        var query = await _db.EmpRenrorios
             .Where(e => e.EmpRenrorioEmpCod == empCod)
             .Select(e => e.EmpRenrorioResolverCanc)
             .ToListAsync();

@@ -30,7 +30,7 @@ namespace WelraTia.Notas.Repository.SqlServerOracle
         {
             List<DtoEmpTomador> result = 
                 await (from emp in dbContext.Emps
-                       join empRenrorio in dbContext.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod into empRenrorios
+                       join empRenrorio in dbContext.EmpRenrorios on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod into empRenrorios
                        from empRenrorio in empRenrorios.DefaultIfEmpty()
                        join cde in dbContext.Cdes on emp.EmpCdeCod equals (decimal?)cde.CdeCod into cdes
                        from cde in cdes.DefaultIfEmpty()

@@ -28,7 +28,7 @@ public class NflSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfl>,
         var data = await (from nfl in _db.Nfls
                           join str in _db.Strs on nfl.NflStrEmissor equals str.StrCod
                           join emp in _db.Emps on str.StrEmpCod equals (int?)emp.EmpCod
-                          join empRenrorio in _db.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod into empRenrorios
+                          join empRenrorio in _db.EmpRenrorios on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod into empRenrorios
                           from empRenrorio in empRenrorios.DefaultIfEmpty()
                           join cde in _db.Cdes on emp.EmpCdeCod equals (decimal?)cde.CdeCod
                           join atv in _db.Atvs on nfl.NflAtvCod equals atv.AtvCod into atvs
@@ -92,7 +92,7 @@ public class NflSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfl>,
         List<int?> empUploads = await (from n in _db.Nfls
                                        join str in _db.Strs on n.NflStrEmissor equals str.StrCod
                                        join emp in _db.Emps on str.StrEmpCod equals (int?)emp.EmpCod
-                                       join empRenrorio in _db.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod
+                                       join empRenrorio in _db.EmpRenrorios on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod
                                        where n.NflSerie == serie && n.NflNum == numero
                                        select empRenrorio.EmpRenrorioNtLayout)
             .ToListAsync();
@@ -104,7 +104,7 @@ public class NflSqlServerOracleRepository : RepositorySqlServerOracleNotas<Nfl>,
         var data = await (from n in _db.Nfls
                           join str in _db.Strs on n.NflStrEmissor equals str.StrCod
                           join emp in _db.Emps on str.StrEmpCod equals (int?)emp.EmpCod
-                          join empRenrorio in _db.EmpTspeeds on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod
+                          join empRenrorio in _db.EmpRenrorios on emp.EmpCod equals empRenrorio.EmpRenrorioEmpCod
                           where n.NflSerie == serie && n.NflNum == numero
                           select new { n, empRenrorio })
             .ToListAsync();
