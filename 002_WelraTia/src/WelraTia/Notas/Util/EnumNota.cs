@@ -48,8 +48,8 @@ public static class EnumNota
 
     public const string IbgeNatal = "2408102";
 
-    public const string IssReponsavelRetencaoTomador = "1";
-    public const string IssReponsavelRetencaoIntermediario = "2";
+    public const string IssResponsavelRetencaoTomador = "1";
+    public const string IssResponsavelRetencaoIntermediario = "2";
 
     public const int IssTipoRetencaoNaoRetido = 1;
     public const int IssTipoRetencaoRetidoTomador = 2;

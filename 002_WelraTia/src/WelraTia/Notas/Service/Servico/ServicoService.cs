@@ -109,7 +109,7 @@ namespace WelraTia.Notas.Service.Servico
             if (servico.Iss?.Retido ?? false)
             {
                 if (tomador.Destinatario.Indicador == EnumNota.DestinatarioProprioTomador)
-                    servico.ResponsavelRetencao = EnumNota.IssReponsavelRetencaoTomador;
+                    servico.ResponsavelRetencao = EnumNota.IssResponsavelRetencaoTomador;
             }
 
             if ((dtoNotas.EmpRenrorio.EmpRenrorioNtEnvApurPro ?? "N") == "S")
