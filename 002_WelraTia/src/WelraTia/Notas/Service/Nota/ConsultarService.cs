@@ -158,7 +158,7 @@ public class ConsultarService : ServiceBase<NotasRestClient>, IConsultarService
     /// executa a publicação da consulta
     /// </summary>
     /// <param name="ids">Array com dados dos ids das notas</param>
-    private async Task PublicarConsulta(string[] ids) => await _producerRabbitMqService.Publicar(ids, "nota-consultar", _headers!);
+    private async Task PublicarConsulta(string[] ids) => await _producerRabbitMqService.Publicar(ids, NotaRabbitMqConfig.RoutingKeyConsultar, _headers!);
 
 
     /// <summary>

@@ -258,7 +258,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
         await _nflRepo.Commit();
 
         if (idsConsulta.Count > 0)
-            await _producerRabbitMq.Publicar(idsConsulta, "nota-consultar", _headers);
+            await _producerRabbitMq.Publicar(idsConsulta, NotaRabbitMqConfig.RoutingKeyConsultar, _headers);
     }
     private async Task<List<ResultadoNotasNacionalEnvio>> EnviarNotas(List<EnvioNotaNacional> notasPreparadas)
     {

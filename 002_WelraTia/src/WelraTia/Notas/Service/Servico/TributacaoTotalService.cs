@@ -9,6 +9,7 @@ using WelraTia.Notas.Repository.Interface;
 using WelraTia.Notas.Service.Interface.Servico;
 using WelraTia.Notas.Util;
 using WelraTia.Common.DatabaseContext.Repository.Interface;
+using WelraTia.Common.Logging;
 
 namespace WelraTia.Notas.Service.Servico
 {
@@ -130,7 +131,7 @@ namespace WelraTia.Notas.Service.Servico
 				PrivinexRequestHeaders = null,
 				PrivinexRequestTime = DateTime.Now,
 				PrivinexResponseMessage = null,
-				PrivinexType = "NOTAS"
+				PrivinexType = LogEntryTypes.Notas
 			};
 
 			try
