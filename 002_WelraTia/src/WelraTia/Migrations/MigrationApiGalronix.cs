@@ -25,10 +25,10 @@ namespace WelraTia.Migrations
 
         public string GetVersion()
         {
-            var _verificaService = _scope.ServiceProvider.
+            var verificaService = _scope.ServiceProvider.
                 GetRequiredService<IVerificaConexaoService>();
 
-            return _verificaService.GetVersao();
+            return verificaService.GetVersao();
         }
 
         public async Task InserirLog(string versao)
@@ -75,17 +75,17 @@ namespace WelraTia.Migrations
 
         private async Task Gravar(Privinex privinex)
         {
-            var _cntRepository = _scope.ServiceProvider.
+            var cntRepository = _scope.ServiceProvider.
                 GetRequiredService<ICntRepository>();
 
             privinex.PrivinexId =
-                await _cntRepository.GenerateNext("PRIVINEX", 0);
+                await cntRepository.GenerateNext("PRIVINEX", 0);
 
-            var _privinexRepository =
+            var privinexRepository =
                 this._scope.ServiceProvider.GetRequiredService<IPrivinexRepository>();
 
-            _privinexRepository.Add(privinex);
-            await _privinexRepository.Commit();
+            privinexRepository.Add(privinex);
+            await privinexRepository.Commit();
         }
 
         public async Task InserirEmailErro(string erro)

@@ -28,7 +28,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
 
     private List<NotaRequestEnvio> _models;
     private Dictionary<string, Microsoft.Extensions.Primitives.StringValues> _headers = null;
-    private bool _FazUpdate = true;
+    private bool _fazUpdate = true;
 
     public EnviarService(
         IHttpContextAccessor context,
@@ -65,7 +65,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
 
     public async Task<List<ResultadoNotasNacionalEnvio>> EmitirNotasSemUpdate(params NotaRequestEnvio[] models)
     {
-        _FazUpdate = false;
+        _fazUpdate = false;
         return await EmitirNotas(models);
 
     }
@@ -85,7 +85,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
             var listNotasPreparadas = await _montarNotaService.MontaTodasNFSe(_models);
             retornos = await EnviarNotas(listNotasPreparadas);
 
-            if (_FazUpdate)
+            if (_fazUpdate)
                 await AtualizarNotasEnviadas(retornos);
         }
         catch (Exception e)
@@ -95,7 +95,7 @@ public class EnviarService : ServiceBase<NotasRestClient>, IEnviarService
         }
         finally
         {
-            if (_FazUpdate)
+            if (_fazUpdate)
                 await AtualizarStatusNotaBackground(_models.ToArray(), EnumNota.StatusRpsProcessadoComErro);
         }
 
