@@ -50,25 +50,25 @@ public class AtvOdbcRepository : ConnectionOdbcRepository, IAtvOdbcRepository
     {
         DtoAtividades? ret;
 
-        string sql1 = $@"SELECT {_tabCstRepository.GetColunasSelect()},
+        string sql = $@"SELECT {_tabCstRepository.GetColunasSelect()},
                             {_tabNbsRepository.GetColunasSelect()}
                     FROM ATV
                          LEFT JOIN TABCST ON ATV.ATV_TABCST_ID = TABCST.TABCST_ID
                          LEFT JOIN TABNBS ON ATV.ATV_TABNBS_ID = TABNBS.TABNBS_ID
                     WHERE ATV_COD = '{codigo?.Replace("'", "''")}'";
 
-        TabCst?     t1 = await QueryFirstOrDefaultAsync<TabCst>(sql1);
-        TabNbs?     tn = TrataRetorno<TabNbs>();
+        TabCst?     tabCst = await QueryFirstOrDefaultAsync<TabCst>(sql);
+        TabNbs?     tabNbs = TrataRetorno<TabNbs>();
 
         ret = new DtoAtividades
               {
-                  Cst                       = t1?.TabCstCst,
-                  Cct                       = t1?.TabCstClassTrib,
-                  Nbs                       = tn?.TabNbsCodigo,
-                  IdNbs                     = tn?.TabNbsId,
-                  PercentualReducaoMunicipal = t1?.TabCstPercReduMunicipal,
-                  PercentualReducaoEstadual  = t1?.TabCstPercReduEstadual,
-                  PercentualReducaoFederal   = t1?.TabCstPercReduFederal
+                  Cst                       = tabCst?.TabCstCst,
+                  Cct                       = tabCst?.TabCstClassTrib,
+                  Nbs                       = tabNbs?.TabNbsCodigo,
+                  IdNbs                     = tabNbs?.TabNbsId,
+                  PercentualReducaoMunicipal = tabCst?.TabCstPercReduMunicipal,
+                  PercentualReducaoEstadual  = tabCst?.TabCstPercReduEstadual,
+                  PercentualReducaoFederal   = tabCst?.TabCstPercReduFederal
               };
 
         if (ret.Cst        == null &&
@@ -81,17 +81,17 @@ public class AtvOdbcRepository : ConnectionOdbcRepository, IAtvOdbcRepository
         if (ret != null)
         {
             // Tenta complementar com código do contribuinte na tabela CTI considerando o código da atividade e o código da cidade.
-            string sql2 = $@"SELECT {_ctiRepository.GetColunasSelect()}
+            string sqlCti = $@"SELECT {_ctiRepository.GetColunasSelect()}
                     FROM ATV
                          LEFT JOIN CTI ON ATV.ATV_COD = CTI.CTI_ATV_COD
                     WHERE ATV.ATV_COD = '{codigo?.Replace("'", "''")}'
                       AND CTI.CTI_CDE_COD = {codigoCidade}";
 
-            var t2 = await QueryFirstOrDefaultAsync<Cti>(sql2);
+            var cti = await QueryFirstOrDefaultAsync<Cti>(sqlCti);
 
-            if (t2?.CtiCodigoContribuinte != null)
+            if (cti?.CtiCodigoContribuinte != null)
             {
-                ret.CodigoContribuinte = t2.CtiCodigoContribuinte;
+                ret.CodigoContribuinte = cti.CtiCodigoContribuinte;
             }
         }
         return ret;

@@ -36,20 +36,20 @@ namespace WelraTia.Notas.Repository.SqlServerOracle
                                  select new { cst, nbs }).ToListAsync();
 
             var linha = results.FirstOrDefault();
-            TabCst? t1 = linha?.cst;
-            TabNbs? tn = linha?.nbs;
-            if (t1?.TabCstCst == null && t1?.TabCstClassTrib == null && tn?.TabNbsCodigo == null)
+            TabCst? tabCst = linha?.cst;
+            TabNbs? tabNbs = linha?.nbs;
+            if (tabCst?.TabCstCst == null && tabCst?.TabCstClassTrib == null && tabNbs?.TabNbsCodigo == null)
                 return null;
 
             var ret = new DtoAtividades
             {
-                Cst = t1?.TabCstCst,
-                Cct = t1?.TabCstClassTrib,
-                Nbs = tn?.TabNbsCodigo,
-                IdNbs = tn?.TabNbsId,
-                PercentualReducaoMunicipal = t1?.TabCstPercReduMunicipal,
-                PercentualReducaoEstadual = t1?.TabCstPercReduEstadual,
-                PercentualReducaoFederal = t1?.TabCstPercReduFederal
+                Cst = tabCst?.TabCstCst,
+                Cct = tabCst?.TabCstClassTrib,
+                Nbs = tabNbs?.TabNbsCodigo,
+                IdNbs = tabNbs?.TabNbsId,
+                PercentualReducaoMunicipal = tabCst?.TabCstPercReduMunicipal,
+                PercentualReducaoEstadual = tabCst?.TabCstPercReduEstadual,
+                PercentualReducaoFederal = tabCst?.TabCstPercReduFederal
             };
 
             // Complementa com o código do contribuinte na tabela CTI para a atividade e a cidade.
@@ -57,9 +57,9 @@ namespace WelraTia.Notas.Repository.SqlServerOracle
                               join cti in db.Ctis on atv.AtvCod equals cti.CtiAtvCod
                               where atv.AtvCod == codigo && cti.CtiCdeCod == codigoCidade
                               select cti).ToListAsync();
-            var t2 = ctis.FirstOrDefault();
-            if (t2?.CtiCodigoContribuinte != null)
-                ret.CodigoContribuinte = t2.CtiCodigoContribuinte;
+            var ctiAtividade = ctis.FirstOrDefault();
+            if (ctiAtividade?.CtiCodigoContribuinte != null)
+                ret.CodigoContribuinte = ctiAtividade.CtiCodigoContribuinte;
 
             return ret;
         }
