@@ -163,7 +163,7 @@ namespace WelraTia.Notas.Service.Servico
             }
             var codigoIbge = dtoNotas.Cde.CdeIbge?.ToString();
             var isEmpresaPadraoNacional = await this.empRenrorioRepo.IsEmpresaPadraoNacional(dtoNotas.Emp.EmpCod);
-            if (!isEmpresaPadraoNacional && codigoIbge!.Equals(EnumNota.IbgeNatal))
+            if (!isEmpresaPadraoNacional && EnumNota.IbgeNatal.Equals(codigoIbge))
             {
                 servico.Ibscbs.Valores.AliquotaIbsMunicipal = 5;
                 servico.Ibscbs.Valores.AliquotaIbsEstadual = 5;
