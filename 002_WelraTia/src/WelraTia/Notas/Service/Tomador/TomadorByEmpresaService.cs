@@ -51,7 +51,8 @@ namespace WelraTia.Notas.Service.Tomador
             if (dtoEmpTomador.Emp.EmpCdeCod != null) {
                 cde = await cdeRepo.GetByKey(dtoEmpTomador.Emp.EmpCdeCod.Value);
 
-                pai = await paiRepo.GetByKey(cde.CdePaiSigla?.Trim());
+                if (cde != null)
+                    pai = await paiRepo.GetByKey(cde.CdePaiSigla?.Trim());
             }   
 
             var tomador = new Model::Tomador {

@@ -131,7 +131,7 @@ namespace WelraTia.Notas.Service.Tomador
                 Numero = dtoMte.Mte.MteRespEndNum.ToString(),
                 Bairro = dtoMte.Mte.MteRespBairro?.Trim(),
                 Cep = dtoMte.Mte.MteRespCep?.Trim(),
-                Complemento = (await GetComplementoEnderecoEmpresa(nfl.NflEmpCod)) ?? "".Trim()
+                Complemento = (await GetComplementoEnderecoEmpresa(nfl.NflEmpCod))?.Trim() ?? ""
             };
 
             if (dtoMte.Cde != null)

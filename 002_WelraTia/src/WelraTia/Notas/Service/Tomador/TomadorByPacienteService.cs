@@ -50,7 +50,7 @@ namespace WelraTia.Notas.Service.Tomador
         }
         public async Task<Model.Tomador> GetTomadorByPaciente(int codigoPaciente)
         {
-            DtoPacienteTomador dto = await _pacRepo.GetPacienteTomador(codigoPaciente);
+            DtoPacienteTomador dto = await _pacRepo.GetPacienteTomador(codigoPaciente) ?? throw new NotFoundException($"Paciente não encontrado: {codigoPaciente}");
             return GetTomadorByPaciente(dto);
         }
 
