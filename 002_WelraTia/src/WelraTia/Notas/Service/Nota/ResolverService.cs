@@ -97,7 +97,7 @@ namespace WelraTia.Notas.Service.Nota
             {
                 retorno.Ok = false;
                 retorno.Response = ex.Retorno;
-                retorno.MensagemErro = null;
+                retorno.MensagemErro = ex.Message;
             }
             catch (Exception ex)
             {
