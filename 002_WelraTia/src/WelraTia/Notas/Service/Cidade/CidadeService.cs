@@ -26,7 +26,7 @@ namespace WelraTia.Notas.Service.Cidade
 
         public async Task<ResultadoCidade> GetPadraoNacionalCidade(string codigoIbge)
         {
-            var jsonResult = await Get(codigoIbge);
+            using var jsonResult = await Get(codigoIbge);
             
             return VerificaCidade(jsonResult);
         }

@@ -89,7 +89,7 @@ namespace WelraTia.Notas.Service.Servico
 
 		private async Task AtualizaTributacaoTotal(DtoNotas dto, Servico servico)
 		{
-			var dadosTributacaoTotal = await GetDadosIbptRequisicao(dto, servico);
+			using var dadosTributacaoTotal = await GetDadosIbptRequisicao(dto, servico);
 			if (dadosTributacaoTotal?.RootElement is not { ValueKind: JsonValueKind.Object }) return;
 		
 			var aliquotaNacional = dadosTributacaoTotal.GetDecimalOrNull("Nacional") ?? 0;
