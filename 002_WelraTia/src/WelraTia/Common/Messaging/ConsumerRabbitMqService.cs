@@ -111,7 +111,7 @@ namespace WelraTia.Common.Messaging
             consumer.ReceivedAsync += async (_, eventArgs) =>
             {
                 int retries = 1;
-                const int maxRetries = 2;
+                const int maxRetries = 3;
 
                 while (retries < maxRetries)
                 {
@@ -221,6 +221,7 @@ namespace WelraTia.Common.Messaging
 
         public override void Dispose()
         {
+            DisposeCustom();
             _connection.CloseAsync();
             base.Dispose();
         }
